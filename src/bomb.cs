@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections;
+
+public class bomb : MonoBehaviour
+{
+    Transform redLight;
+    Transform redLightGlow;
+    Transform explosionParticles;
+    Transform blastRadius;
+    bool exploding;
+    GameObject player;
+    [HideInInspector]
+    public bool playerInBlast;
+    public AudioClip explosionSound;
+	public float explosiveBlastPower = 10;
+
+    public void  Start()
+    {
+        player =  GameObject.Find("/Player") as GameObject;
+        explosionParticles =  transform.Find("bombBlast") as Transform;
+        redLight =  transform.Find("redLight") as Transform;
+        redLightGlow =  transform.Find("redLightGlow") as Transform;
+        blastRadius =  transform.Find("blastRadius") as Transform;
+    }
+    
+	public void  Update()
+    {
+        // Only a bomb with a rigidbody and a target inside its blast radius arms; exploding keeps
+        // it from arming again.
+        if (transform.rigidbody && !exploding && (blastRadius.GetComponent("bombBlastRadius") as bombBlastRadius).blastTarget != null)
+        {
+            StartCoroutine(doExplosion());
+            exploding = true;
+        }
+    }
+    
+	public virtual IEnumerator doExplosion() 
+	{	
+	    audio.Play();
+	    (redLight as Transform).light.enabled = true;
+	    (redLightGlow as Transform).light.enabled = true;
+	    // Ten second fuse before the bomb vanishes and emits the blast.
+	    yield return new WaitForSeconds(10);
+	    transform.renderer.enabled = false;
+	    Destroy(transform.rigidbody);
+		Destroy(transform.collider);
+	    redLight.gameObject.active = false;
+	    redLightGlow.gameObject.active = false;
+	    if (explosionParticles != null)
+	    	for (int i=0;i<explosionParticles.childCount;i++)
+				(explosionParticles.GetChild(i) as Transform).particleEmitter.emit = true;
+
+	    // A player still inside the radius at detonation is killed and the death logged as a bomb
+	    // death.
+	    if (playerInBlast)
+	    {
+	        (player.GetComponent("characterDamage") as characterDamage).explosiveBlast = explosiveBlastPower;
+	        (player.GetComponent("characterDamage") as characterDamage).hitPoints = 0;
+	        logTracker.deathByBomb = true;
+	    }
+	    (blastRadius.GetComponent("bombBlastRadius") as bombBlastRadius).blastObjects = true;
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+using UnityEngine;
+
+[System.Serializable]
+public class repelBeetles : MonoBehaviour {
+	float pushPower;
+
+	public repelBeetles () {
+		pushPower = 15.0f;
+	}
+
+	public virtual new void OnControllerColliderHit(ControllerColliderHit hit) {
+		// Only bodies on layer 22 are pushed; others are ignored.
+		if (hit.gameObject.layer != 22) {
+		}
+		else {
+			Rigidbody body = hit.collider.attachedRigidbody;
+			if (body == null || body.isKinematic) {	
+			}
+			else {
+				Vector3 moveDir;
+				float dirX = hit.moveDirection.x;
+				float dirY = 0f;
+				float dirZ = hit.moveDirection.z;
+				// Vertical part is dropped so creatures are pushed along the ground, never up or
+				// down.
+				Vector3 flatDir = new Vector3(dirX, dirY, dirZ);
+				moveDir = flatDir;
+				body.velocity = moveDir * pushPower;
+				// Turns the creature away from the player along its new velocity.
+				hit.transform.LookAt((transform.position) - body.velocity);
+			}
+		}
+	}
+
+	public void Main () {
+
+	}
+}

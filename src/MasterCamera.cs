@@ -151,6 +151,28 @@ public class MasterCamera : MonoBehaviour
         Screen.lockCursor = true;
     }
 
+    // Each frame the rig follows the player (the ragdoll while dead) and the orbit reads the input.
+    // A death or respawn reported by characterDamage switches the post-death tilt on or off.
+    public virtual void LateUpdate()
+    {
+        if (this.playerDied)
+        {
+            this.playerIsDead = true;
+            this.origMouseVerticalRange = this.mouseVertical.minimum;
+            this.playerDied = false;
+        }
+        if (this.playerRespawned)
+        {
+            this.playerIsDead = false;
+            this.mouseVertical.minimum = this.origMouseVerticalRange;
+            this.playerRespawned = false;
+        }
+        GameObject target = this.playerIsDead && this.ragdollBody ? this.ragdollBody : this.player;
+        this.transform.position = Vector3.Lerp(this.transform.position, target.transform.position, this.smooth.Location * Time.deltaTime);
+        this.AdjustHorizontal();
+        this.AdjustVertical();
+    }
+
     public virtual void AdjustHorizontal()
     {
         if (this.playerIsDead)
@@ -226,8 +248,7 @@ public class MasterCamera : MonoBehaviour
         else
         {
             // After death the lower pitch limit rises by 10 per second until 60, which tilts the
-            // view down onto the body. From -60 this takes 12 s. The change is kept in the
-            // serialized setting.
+            // view down onto the body. From -60 this takes 12 s. A respawn restores the limit.
             if ((double) this.mouseVertical.minimum < 60.0)
                 this.mouseVertical.minimum += 10f * Time.deltaTime;
             this.vRotation = this.AngleClamp(this.vRotation, this.mouseVertical.minimum, this.mouseVertical.maximum);

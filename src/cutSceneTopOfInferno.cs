@@ -71,13 +71,13 @@ public class cutSceneTopOfInferno : MonoBehaviour
 		if (startWalking)
 		{
 			(aelita.GetComponent("AI") as AI).stopped = false;
-			(aelita.GetComponent("AI") as AI).Walk();
+			(aelita.GetComponent("AI") as AI).StartCoroutine((aelita.GetComponent("AI") as AI).Walk());
 		}
-		// If both flags are set, Run is called after Walk.
+		// If both flags are set, Run is started after Walk and both loops then run together.
 		if (startRunning)
 		{
 			(aelita.GetComponent("AI") as AI).stopped = false;
-			(aelita.GetComponent("AI") as AI).Run();
+			(aelita.GetComponent("AI") as AI).StartCoroutine((aelita.GetComponent("AI") as AI).Run());
 		}
 		if (rotateAelita)
 		{

@@ -108,8 +108,7 @@ public class cutsceneHumanBait : UnityEngine.MonoBehaviour
 		UnityEngine.GameObject.Find("BootDust").particleEmitter.emit = false;
 		player.transform.position = playerWaypoint.transform.position;
 		player.transform.rotation = UnityEngine.Quaternion.Euler(0, 199, 0);
-		// Saved before the height is zeroed, though the restore below does not put this value
-		// back.
+		// Saved before the height is zeroed and put back when the rig is restored.
 		origLocationPoint = locationAdjustment.transform.localPosition;
 		UnityEngine.Vector3 adjustedLocation = locationAdjustment.transform.localPosition;
 		adjustedLocation.y = 0;
@@ -156,6 +155,7 @@ public class cutsceneHumanBait : UnityEngine.MonoBehaviour
 		mcCamera.transform.position = player.transform.position + new UnityEngine.Vector3(0, 1, 0);
 		mcCamera.transform.localEulerAngles = new UnityEngine.Vector3(0, 199, 0);
 		camera1.camera.fieldOfView = 60;
+		locationAdjustment.transform.localPosition = origLocationPoint;
 		camera1.camera.nearClipPlane = origNearClip;
 		scrollerPosition = scroller.transform.localPosition;
 		scrollerPosition.z = -5;

@@ -250,7 +250,7 @@ public class enterTerraIncognita : MonoBehaviour
 		yield return new WaitForSeconds(2);
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 1, 0);
 		yield return new WaitForSeconds(1);
-		foreach (Component effectI in diabolDustEmitters)
+		foreach (Component effectI in caveInDustEmitters)
 		{
 			effectI.gameObject.particleEmitter.emit = false;
 		}

@@ -130,13 +130,17 @@ public class floatingRingAreaInferno : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Entering stones are not counted here. ringTotal only goes down, so unless something else
-	/// raises it, the eight-stone blast never fires from this script.
+	/// Entering stones are counted as in floatingRingArea, so the eighth starts the blast. Removing
+	/// the rigidbody pins the stone where it entered; a trigger exit can still reduce the count.
 	/// </summary>
 	public virtual void  OnTriggerEnter ( Collider other  ) 
 	{
 		if (other.gameObject.tag == "floatingRing")
 		{
+			ringTotal++;
+			other.gameObject.audio.Play();
+			fadeIn = true;
+			Destroy(other.gameObject.rigidbody);
 		}
 	}
 

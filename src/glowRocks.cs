@@ -10,7 +10,7 @@ public class glowRocks : MonoBehaviour
 // So, eigther way I'll hit it with a constraint to prevent off-planing.
 
 	private GameObject player;
-	internal bool floating;
+	public bool floating;
 	private bool goingUp = true;
     private float verticalFloat = 0;
     public float staggerStart;

@@ -14,7 +14,7 @@ public class gripItem : MonoBehaviour {
     private float pickUpTime;
     private float pickUpTimeout = 0.5F;
     private GameObject heldObject;
-    private bool forceDrop;
+    public bool forceDrop;
 
 public void Start () {
     player = GameObject.Find("/Player");
@@ -29,7 +29,7 @@ public void Start () {
 /// </summary>
 public void OnTriggerStay(Collider other) {
 //while object stays in trigger area store that object as available to pick up
-    if (other.gameObject.tag =="Gripable" && !holdingSomething && (robotArm.GetComponent("robotArmControl") as robotArmControl).robotArmMode && Time.time > dropTime + dropTimeout)
+    if (other.gameObject.tag =="Gripable" && !holdingSomething && robotArmControl.robotArmMode && Time.time > dropTime + dropTimeout)
     availableObject = other;
 }
 
@@ -43,7 +43,7 @@ public void Update () {
  
  // Freezing the rigidbody before parenting keeps physics from fighting the per-frame snap to
  // holdPoint. This is also why floating on a glow rock is turned off.
- if (!holdingSomething && (robotArm.GetComponent("robotArmControl") as robotArmControl).robotArmMode && availableObject != null && Input.GetButtonDown("Interact")) {
+ if (!holdingSomething && robotArmControl.robotArmMode && availableObject != null && Input.GetButtonDown("Interact")) {
    			holdingSomething = true;
    			heldObject = availableObject.gameObject;
    			heldObject.rigidbody.constraints = RigidbodyConstraints.FreezeAll;

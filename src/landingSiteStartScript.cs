@@ -357,7 +357,7 @@ public partial class landingSiteStartScript : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		
 		stage = 4;
-		mcCamera.camera.fieldOfView = 50;
+		camera1.camera.fieldOfView = 50;
 		mcCamera.transform.position = new Vector3(16.37157f, 390.0118f, 1419.983f);
 		mcCamera.transform.LookAt(new Vector3(-0.3679785f, 0.007581626f, -0.929713f));
 	

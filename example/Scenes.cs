@@ -15,8 +15,14 @@ public static class Scenes
 		{ "greenland", typeof(greenlandStartScript) }, { "startOver", typeof(startOverStartScript) },
 	};
 
+	/// <summary>/masterController/mainMenuGUI/Camera, the parent of the chapter buttons.</summary>
+	public static GameObject MenuCamera;
+
 	/// <summary>The Doc, Log and Sci tables of the PDA, as the menu scene built them.</summary>
 	public static GameObject[] Tables = new GameObject[3];
+
+	/// <summary>Every root object built here (destroyed ones compare equal to null).</summary>
+	public static readonly List<GameObject> Roots = new List<GameObject>();
 
 	static readonly List<GameObject> building = new List<GameObject>();
 
@@ -26,6 +32,7 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		go.active = false;
 		building.Add(go);
+		Roots.Add(go);
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}
@@ -75,11 +82,23 @@ public static class Scenes
 		((Light)Root("SunSecondaryDay", typeof(Light)).GetComponent(typeof(Light))).intensity = 0.3f;
 	}
 
-	/// <summary>The menu scene: /masterController with the menus, the PDA and the loading camera, the log entry prefab and the suns.</summary>
+	/// <summary>A wide solid box under y = -1 for the player to stand on, where a level's terrain would be.</summary>
+	public static GameObject Ground()
+	{
+		GameObject ground = At(Root("ground", typeof(BoxCollider)), 0, -1.5f, 0);
+		((BoxCollider)ground.collider).size = new Vector3(10000, 1, 10000);
+		return ground;
+	}
+
+	/// <summary>
+	/// The menu scene: /masterController with the menus, the PDA and the loading camera (placed far above
+	/// the levels, so that the colliders NGUI gives the buttons are out of the player's way), the log entry
+	/// prefab and the suns.
+	/// </summary>
 	public static GameObject BuildMenu()
 	{
-		GameObject master = Root("masterController");
-		GameObject camera = Chain(master, "mainMenuGUI/Camera");
+		GameObject master = At(Root("masterController"), 0, 10000, 0);
+		GameObject camera = MenuCamera = Chain(master, "mainMenuGUI/Camera");
 		GameObject anchor = Add(camera, "Anchor");
 		Button(anchor, "newGame");
 		GameObject resume = Button(anchor, "resumeGame");
@@ -88,7 +107,8 @@ public static class Scenes
 		Button(anchor, "quit");
 		foreach (string code in new[] { "EN", "FR", "ES", "DE", "RU" }) Button(anchor, code);
 		GameObject options = Add(anchor, "optionsPanel");
-		foreach (string box in new[] { "invertLook", "cameraAutoCenter", "highQuality", "brightenDark" }) Button(options, box, typeof(UICheckbox));
+		foreach (string box in new[] { "invertLook", "cameraAutoCenter", "highQuality", "brightenDark" })
+			((UICheckbox)Button(options, box, typeof(UICheckbox)).GetComponent(typeof(UICheckbox))).isChecked = box == "cameraAutoCenter" || box == "highQuality";
 		UIButtonKeys[] keys = new UIButtonKeys[20];
 		for (int n = 1; n <= 20; n++)
 		{
@@ -204,7 +224,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Builds a loaded level (hook it to Host.LevelLoaded): STD, /Aelita, /triggers with one environment zone,
+	/// Builds a loaded level (hook it to Host.LevelLoaded): STD on the ground, /Aelita, /triggers with one environment zone,
 	/// the suns, /cameraWaypoint0, /BlackOut, a respawn point, and the level's start script with an object for
 	/// each of its Transform, GameObject and Light fields (the spawn points and the intro's props).
 	/// </summary>
@@ -215,12 +235,13 @@ public static class Scenes
 		if (level != "startOver")
 		{
 			BuildStd();
+			Ground();
 			Root("Aelita");
 			Add(Root("triggers"), "defaultEnvironment");
 			Suns();
 			At(Root("cameraWaypoint0"), 0, 40, -60);
 			Root("BlackOut");
-			respawnPoint respawn = (respawnPoint)Root("respawnPoint", typeof(respawnPoint)).GetComponent(typeof(respawnPoint));
+			respawnPoint respawn = (respawnPoint)At(Root("respawnPoint", typeof(respawnPoint)), 20, 0, 5).GetComponent(typeof(respawnPoint));
 			respawn.initialRespawn = respawn;
 		}
 		if (script != null)

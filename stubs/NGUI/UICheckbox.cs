@@ -16,4 +16,7 @@ public class UICheckbox : MonoBehaviour
 			gameObject.SendMessage("OnActivate", value, SendMessageOptions.DontRequireReceiver);
 		}
 	}
+
+	// A click toggles the checkbox.
+	void OnClick() { isChecked = !isChecked; }
 }

@@ -178,6 +178,7 @@ public static class Scenes
 		foreach (Type t in new[] { typeof(Camera), typeof(DepthOfField34), typeof(Vignetting), typeof(GlobalFog), typeof(SunShafts), typeof(BloomAndLensFlares), typeof(NoiseEffect), typeof(SSAOEffect) })
 			camera.AddComponent(t);
 		for (int i = 0; i < 4; i++) Add(camera, "MC.Collider" + i);
+		camera.transform.parent.localPosition = new Vector3(0, 0, -5);	// the scroller starts at MasterCamera's preferredDistance
 		MasterCamera master = (MasterCamera)rig.AddComponent(typeof(MasterCamera));
 		MCScroll scroll = (MCScroll)rig.AddComponent(typeof(MCScroll));
 		master.player = player;

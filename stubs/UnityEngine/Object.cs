@@ -164,6 +164,10 @@ namespace UnityEngine
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			// As the engine's serializer does, a script's public array and string fields start empty, not null.
+			foreach (FieldInfo f in componentType.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string)) && !f.IsDefined(typeof(NonSerializedAttribute), false))
+					f.SetValue(c, f.FieldType.IsArray ? (object)System.Array.CreateInstance(f.FieldType.GetElementType(), 0) : "");
 			c.go = this;
 			components.Add(c);
 			if (activeInHierarchy) c.DoAwake();

@@ -8,19 +8,25 @@ public static class Frames
 {
 	public const float FrameTime = 0.02f;
 
-	/// <summary>Runs frames until nothing in the scene has changed for quietSeconds (at most maxSeconds), then prints the state.</summary>
+	/// <summary>Runs frames until nothing in the scene has changed for quietSeconds (at most maxSeconds), printing the HUD's
+	/// subtitles, alerts and chapter titles as they appear, then prints the state.</summary>
 	public static void Settle(float quietSeconds = 20f, float maxSeconds = 300f)
 	{
-		string last = null, line = subtitlesMsg.showSubtitle ? subtitlesMsg.subTitle : null;
+		string last = null;
+		string[] hud = { "subtitleLabel", "alertLabel", "chapterLabel" }, shown = new string[3];
 		float quiet = 0f;
 		for (float ran = 0f; ran < maxSeconds && quiet < quietSeconds && !Host.QuitRequested; ran += 0.5f)
 		{
 			for (int i = 0; i < 25; i++)
 			{
 				Host.Step(FrameTime);
-				string shown = subtitlesMsg.showSubtitle ? subtitlesMsg.subTitle : null;
-				if (shown != line && shown != null) Console.WriteLine("(subtitle) " + shown);
-				line = shown;
+				for (int k = 0; k < hud.Length; k++)
+				{
+					GameObject label = GameObject.Find(hud[k]);
+					string text = label == null ? null : ((UILabel)label.GetComponent(typeof(UILabel))).text;
+					if (text != shown[k] && !string.IsNullOrEmpty(text)) Console.WriteLine("(" + hud[k].Replace("Label", "") + ") " + text);
+					shown[k] = text;
+				}
 			}
 			string now = Snapshot();
 			quiet = now == last ? quiet + 0.5f : 0f;

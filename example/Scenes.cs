@@ -131,6 +131,14 @@ public static class Scenes
 			Tables[k] = Add(Add(list, "SubPanel", typeof(UIPanel), typeof(UIDraggablePanel)), "Table");
 			Button(pda, kinds[k] + "Button");
 		}
+		GameObject hud = Add(Chain(master, "hudGUI/Camera"), "Anchor", typeof(alertMsg), typeof(chapterMsg), typeof(subtitlesMsg), typeof(AudioSource));
+		alertMsg alert = (alertMsg)hud.GetComponent(typeof(alertMsg));
+		alert.tween = Add(hud, "alertTween", typeof(TweenPosition));
+		alert.alertLabel = Add(alert.tween, "alertLabel", typeof(UILabel));
+		chapterMsg banner = (chapterMsg)hud.GetComponent(typeof(chapterMsg));
+		banner.tween = Add(hud, "chapterTween", typeof(TweenPosition));
+		banner.chapterLabel = Add(banner.tween, "chapterLabel", typeof(UILabel));
+		((subtitlesMsg)hud.GetComponent(typeof(subtitlesMsg))).subtitleLabel = Add(hud, "subtitleLabel", typeof(UILabel));
 		GameObject loading = Add(master, "loadingCamera", typeof(Camera), typeof(Animation), typeof(AudioSource));
 		loading.camera.enabled = false;
 
@@ -175,7 +183,7 @@ public static class Scenes
 	{
 		GameObject rig = Root("MasterCameraRig", typeof(AudioSource));
 		GameObject camera = Chain(rig, "MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
-		foreach (Type t in new[] { typeof(Camera), typeof(DepthOfField34), typeof(Vignetting), typeof(GlobalFog), typeof(SunShafts), typeof(BloomAndLensFlares), typeof(NoiseEffect), typeof(SSAOEffect) })
+		foreach (Type t in new[] { typeof(Camera), typeof(DepthOfField34), typeof(Vignetting), typeof(GlobalFog), typeof(SunShafts), typeof(BloomAndLensFlares), typeof(NoiseEffect), typeof(SSAOEffect), typeof(cameraShake) })
 			camera.AddComponent(t);
 		for (int i = 0; i < 4; i++) Add(camera, "MC.Collider" + i);
 		camera.transform.parent.localPosition = new Vector3(0, 0, -5);	// the scroller starts at MasterCamera's preferredDistance

@@ -1,5 +1,4 @@
-// Stand-in engine's host side: the frame loop and the input that the start program or a test drives, the scene
-// registry, message dispatch, coroutines, deferred Destroy and level loading.
+// Stand-in engine's host side: frame loop, input and level hook for the host; scene registry, messages, coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;

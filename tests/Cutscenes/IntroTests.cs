@@ -18,9 +18,7 @@ public class CutsceneIntroTests : CutsceneTest
 		showHidePDA.disablePDA = true;
 		Scenes.BuildMenu();
 		Scenes.BuildLevel(level);
-		Transform ground = Scenes.Root("ground", typeof(BoxCollider)).transform;
-		ground.localScale = new Vector3(1000, 1, 1000);
-		ground.position = new Vector3(0, -0.5f, 0);
+		Scenes.Ground();
 		Scenes.Wake();
 		Vignetting vignette = Get<Vignetting>("MC.Camera");
 

@@ -36,12 +36,11 @@ public abstract class PickupTest : SceneTest
 		Host.Step(0.02f);
 	}
 
-	/// <summary>Solid ground whose top is at y = -1, so a player at y = 0 stands on it.</summary>
+	/// <summary>The start program's ground (top at y = -1, so a player at y = 0 stands on it), woken at once.</summary>
 	protected static void Ground()
 	{
-		BoxCollider ground = Add<BoxCollider>("ground");
-		ground.size = new Vector3(10000, 1, 10000);
-		ground.transform.position = new Vector3(0, -1.5f, 0);
+		Scenes.Ground();
+		Scenes.Wake();
 	}
 
 	/// <summary>A floating glow rock that can be gripped (its trigger collider keeps it from blocking the player).</summary>

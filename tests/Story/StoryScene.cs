@@ -9,9 +9,7 @@ static class StoryScene
 	public static T Build<T>(bool aelita = false) where T : Component
 	{
 		Scenes.BuildStd();
-		GameObject floor = Scenes.Root("floor", typeof(BoxCollider));
-		floor.transform.position = new Vector3(0, -1.5f, 0);
-		((BoxCollider)floor.collider).size = new Vector3(10000, 1, 10000);
+		Scenes.Ground();
 		if (aelita)
 		{
 			GameObject a = Scenes.Root("Aelita", typeof(CharacterController), typeof(Animation), typeof(AI));

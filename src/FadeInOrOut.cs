@@ -4,8 +4,8 @@ using UnityEngine;
 /// Full-screen colour fade. FadeAndLoadLevel returns at once; it makes a new root object named
 /// FadeInOut whose component moves alpha over fadeLength seconds, after waiting fadeDelay seconds.
 /// A fade in (true) goes from the colour to clear and then removes its object; a fade out (false) goes
-/// from clear to the colour and stays until a caller destroys /FadeInOut. Each call makes its own
-/// object, so callers destroy the old one first when a fade must not stack. Nothing is drawn: alpha
+/// from clear to the colour and stays until a caller destroys /FadeInOut or a new fade replaces it: one
+/// overlay stands at a time, so fades never stack. Nothing is drawn: alpha
 /// (0 clear, 1 fadeColor at its own alpha) is the overlay's strength.
 /// </summary>
 [System.Serializable]
@@ -17,8 +17,12 @@ public class FadeInOrOut : MonoBehaviour {
 	public float fadeDelay;															//seconds before the fade starts
 	public float alpha;																//current strength of the overlay
 	private float elapsed;
+	private static FadeInOrOut current;												//the overlay standing now
 
 	public static void FadeAndLoadLevel (object fadeIn, Color color, float fadeLength, float fadeDelay) {
+		if (current) {
+			Destroy(current.gameObject);
+		}
 		GameObject fadeObject = new GameObject("FadeInOut");
 		FadeInOrOut fade = fadeObject.AddComponent(typeof(FadeInOrOut)) as FadeInOrOut;
 		fade.fadeIn = (bool)fadeIn;
@@ -26,6 +30,7 @@ public class FadeInOrOut : MonoBehaviour {
 		fade.fadeLength = fadeLength;
 		fade.fadeDelay = fadeDelay;
 		fade.alpha = fade.fadeIn ? 1 : 0;
+		current = fade;
 	}
 
   public virtual void Update () {

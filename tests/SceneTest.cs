@@ -43,6 +43,13 @@ public abstract class SceneTest : IDisposable
 		return value;
 	}
 
+	/// <summary>No fade-out overlay is left covering the screen: at most a fade-in that clears itself stands.</summary>
+	protected static void AssertScreenUncovered()
+	{
+		GameObject fade = GameObject.Find("/FadeInOut");
+		Assert.True(fade == null || ((FadeInOrOut)fade.GetComponent(typeof(FadeInOrOut))).fadeIn);
+	}
+
 	public void Dispose()
 	{
 		Assert.Equal(0, Host.ExceptionCount);

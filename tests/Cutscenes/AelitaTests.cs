@@ -95,6 +95,7 @@ public class CutsceneAelitaTests : CutsceneTest
 		Assert.True(Master.enabled && !Controller.Frozen);
 		Assert.True(scene.targetMusic.audio.isPlaying);
 		Assert.False(((AI)aelita.GetComponent(typeof(AI))).lookAtPlayer);
+		AssertScreenUncovered();
 	}
 
 	[Fact]

@@ -82,6 +82,7 @@ public class PickupIntroTests : PickupTest
 		Assert.True(intro.lifelessPlanetTween.active);
 		Host.Run(10f);
 		Assert.Equal(50f, camera1.fieldOfView);
+		AssertScreenUncovered();
 		Assert.True(Vector3.Distance(intro.planetExo.transform.position, intro.planetExoWaypoint2.position) < 0.1f);
 		Host.Run(20f);
 		Assert.True(intro.davidTween.active);

@@ -80,5 +80,6 @@ public class StoryWorldEventTests : SceneTest
 		Assert.False(((LPThirdPersonController)GameObject.Find("Player").GetComponent(typeof(LPThirdPersonController))).Frozen);
 		Assert.Equal(abyss.playerWaypoint.position, GameObject.Find("Player").transform.position);
 		Assert.Null(abyss.GetComponent(typeof(enterAbyss)));
+		AssertScreenUncovered();
 	}
 }

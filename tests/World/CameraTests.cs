@@ -107,5 +107,6 @@ public class WorldCameraTests : SceneTest
 		float pitch = Pitch;
 		Host.Run(1f);
 		Assert.Equal(pitch, Pitch);
+		AssertScreenUncovered();
 	}
 }

@@ -51,6 +51,7 @@ public class WorldTransitionTests : SceneTest
 		Host.Run(4f);
 		Assert.False(control.Frozen);
 		Assert.True(move == null);
+		AssertScreenUncovered();
 	}
 
 	[Fact]
@@ -78,6 +79,7 @@ public class WorldTransitionTests : SceneTest
 		Assert.True(music.volume <= 0f);
 		Host.Run(10f);
 		Assert.True(portal == null);
+		AssertScreenUncovered();
 	}
 
 	[Fact]

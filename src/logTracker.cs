@@ -78,6 +78,8 @@ public class logTracker : MonoBehaviour
 
     public virtual void Update()
     {
+        // Scaled time, so time spent in the pause menu (time scale 0) does not count.
+        timePlayed += Time.deltaTime;
     }
 
     /// <summary>
@@ -90,6 +92,18 @@ public class logTracker : MonoBehaviour
         if (ES2.Exists("lpSave.txt?tag=unlockedChaps"))
         {
             unlockedChaps = ES2.LoadArray<int>("lpSave.txt?tag=unlockedChaps");
+        }
+        if (ES2.Exists("lpSave.txt?tag=colLogs"))
+        {
+            colLogs = ES2.LoadArray<string>("lpSave.txt?tag=colLogs");
+        }
+        if (ES2.Exists("lpSave.txt?tag=colChap"))
+        {
+            colChap = ES2.LoadArray<int>("lpSave.txt?tag=colChap");
+        }
+        if (ES2.Exists("lpSave.txt?tag=colType"))
+        {
+            colType = ES2.LoadArray<int>("lpSave.txt?tag=colType");
         }
     }
 

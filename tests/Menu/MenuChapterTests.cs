@@ -93,6 +93,9 @@ public class MenuChapterTests : MenuTest
 		ES2.Save(new[] { 1, 4, 5 }, "lpSave.txt?tag=colChap");
 		ES2.Save(new[] { 0, 1, 2 }, "lpSave.txt?tag=colType");
 		Boot();
+		Program.Click("quit"); // right after boot: the saved entries must stay
+		Host.Reset();
+		Boot();
 
 		Program.Click("resumeGame");
 		Host.Run(1.2f);

@@ -48,5 +48,11 @@ public class MenuReturnTests : MenuTest
 		Assert.False(Screen.lockCursor);
 		Assert.False(pauseMenu.pauseEnabled);
 		Assert.True(Host.QuitRequested);
+
+		Program.Click("7");
+		Host.Run(5.2f);
+		Program.Click("Pause");
+		Host.Step(0.02f);
+		Assert.True(pauseMenu.showMenu);
 	}
 }

@@ -59,8 +59,11 @@ public class StoryEndingTests : SceneTest
 	{
 		SteamworksInterface.Unlocked.Clear();
 		logTracker.noDeaths = false;
-		logTracker.timePlayed = 4 * 60 * 60;
+		ES2.Save(4 * 60 * 60 - 5f, "lpSave.txt?tag=timePlayed");
 		endCredits credits = StoryScene.Build<endCredits>();
+		Scenes.Root("tracker", typeof(logTracker));
+		Scenes.Wake();
+		Host.Run(6f);
 		StoryScene.Enter(credits);
 
 		Assert.Empty(SteamworksInterface.Unlocked);

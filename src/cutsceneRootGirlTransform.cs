@@ -78,20 +78,20 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
 	
 	
 	public void  OnTriggerEnter ( Collider other  ){
-		// event1Enabled is cleared only after the first 0.5 second fade, so a second entry within
-		// that time can still start another run.
 		if(other.gameObject.name == "Player" && event1Enabled){
 			StartCoroutine(rootGirlTransform());
 		}
 	}
 	
 	public IEnumerator rootGirlTransform () {
+		// Cleared before the first yield, so entering the trigger again during the fade cannot
+		// start another run.
+		event1Enabled=false;
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
 		
 		yield return new WaitForSeconds (0.5f);
 		
 		event1Active=true;	
-		event1Enabled=false;
 		event1Time = Time.time;
 		
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen=true;

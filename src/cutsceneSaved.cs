@@ -151,8 +151,7 @@ public class cutsceneSaved : MonoBehaviour
 	}
 	/// <summary>
 	/// Any collider whose object is named "Player" starts the cutscene; event1Enabled is cleared
-	/// only after the first 0.6 s wait, so a second entry inside that window could start a second
-	/// coroutine.
+	/// before the first wait, so a second entry cannot start a second coroutine.
 	/// </summary>
 	void OnTriggerEnter (Collider other)
 	{
@@ -173,13 +172,13 @@ public class cutsceneSaved : MonoBehaviour
 		
 		
 
+		event1Enabled = false;
 		// Fades to black before anything is repositioned, and the 0.6 s wait outlasts the 0.5 s
 		// fade so the setup below is hidden.
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0f);
 		yield return new WaitForSeconds (0.6f);
 		
 		event1Active = true;
-		event1Enabled = false;
 		event1Time = Time.time;
 		
 		// The .active toggles swap visors for the duration; both are restored near the end.

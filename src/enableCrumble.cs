@@ -32,4 +32,10 @@ public void Update () {
 		disableGravity = false;
 	}
 }
+
+public void OnTriggerEnter (Collider other) {
+	if (other.gameObject.name == "Player") {
+		enableGravity = true;
+	}
+}
 }

@@ -22,7 +22,7 @@ public class islandMovement : MonoBehaviour
 		// Slerp with a fraction of deltaTime times 0.5 gives an easing approach that slows as it
 		// nears the target.
 		if(floating) this.transform.position = Vector3.Slerp(this.transform.position, endPoint, Time.deltaTime*0.5f);
-		// If both flags are set, both pulls apply in the same frame.
+		// FloatAway2 ends the first pull, so only one pull applies at a time.
 		if(floating2 && secondPoint) this.transform.position = Vector3.Slerp(this.transform.position, secondPoint.position, Time.deltaTime*2);
 	}
 	
@@ -33,6 +33,7 @@ public class islandMovement : MonoBehaviour
 	
 	public void FloatAway2 ()
 	{
+		floating = false;
 		floating2 = true;
 	}
 }

@@ -1,4 +1,5 @@
 // Traps: the bomb that a target arms (J39), the cliff rockslide and the abyss crumble that the player walks into (J41).
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -96,8 +97,11 @@ public class CutsceneTrapTests : CutsceneTest
 			body.isKinematic = true;
 			body.useGravity = false;
 		}
+		enableCrumble floor = (enableCrumble)Scenes.Root("floor", typeof(Rigidbody)).AddComponent(typeof(enableCrumble));
+		FieldInfo sleeping = typeof(Rigidbody).GetField("sleeping", BindingFlags.NonPublic | BindingFlags.Instance);
 		Scenes.Wake();
 		Host.Step(0.02f);
+		Assert.True((bool)sleeping.GetValue(floor.rigidbody));
 
 		Enter(crumble);
 
@@ -106,5 +110,8 @@ public class CutsceneTrapTests : CutsceneTest
 		Assert.True(crumble.dustParticles.particleSystem.isPlaying);
 		foreach (Transform rock in crumble.crumbleGroup)
 			Assert.True(!rock.rigidbody.isKinematic && rock.rigidbody.useGravity);
+		Enter(floor);
+		Host.Step(0.02f);
+		Assert.False((bool)sleeping.GetValue(floor.rigidbody));
 	}
 }

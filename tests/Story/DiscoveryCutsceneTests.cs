@@ -18,8 +18,13 @@ public class StoryDiscoveryCutsceneTests : SceneTest
 		ParticleEmitter dust = (ParticleEmitter)Scenes.Add(rootGirl, "DustParticles", typeof(ParticleEmitter)).GetComponent(typeof(ParticleEmitter));
 		dust.emit = false;
 		StoryScene.Enter(girl);
+		Transform pivot = Rig.transform.Find("MC.LocationAdjustment");
+		Vector3 pivotAt = pivot.localPosition;
+		float near = Cam.nearClipPlane;
+		Host.Run(0.3f);
+		StoryScene.Enter(girl); // stepping out and back in during the fade
 
-		Host.Run(0.6f);
+		Host.Run(0.3f);
 		Assert.True(Controller.Frozen);
 		Assert.False(inventory.headlampAllowed);
 		Assert.False(RigEnabled);
@@ -35,6 +40,8 @@ public class StoryDiscoveryCutsceneTests : SceneTest
 		Assert.True(inventory.headlampAllowed);
 		Assert.True(RigEnabled);
 		Assert.Equal(60, Cam.fieldOfView);
+		Assert.Equal(pivotAt, pivot.localPosition);
+		Assert.Equal(near, Cam.nearClipPlane);
 		Assert.Null(girl.collider);
 	}
 

@@ -39,6 +39,8 @@ public class StoryWorldEventTests : SceneTest
 		Assert.True(second.audio.isPlaying);
 		Assert.True(island.transform.position.x > before.x);
 		Assert.Null(second.collider);
+		Host.Run(5f);
+		Assert.True(Vector3.Distance(movement.secondPoint.position, island.transform.position) < 0.1f);
 	}
 
 	[Fact]

@@ -216,6 +216,12 @@ public static class Scenes
 		Add(player, "landingDust", typeof(ParticleEmitter));
 		foreach (Type t in new[] { typeof(CharacterController), typeof(Animation), typeof(LPThirdPersonController), typeof(characterDamage) })
 			player.AddComponent(t);
+		LPThirdPersonController control = (LPThirdPersonController)player.GetComponent(typeof(LPThirdPersonController));
+		control.walkAnimation = "SimpleWalk";	// the prefab's clips (idle keeps "Standing") and its jet, off until the jetpack lifts
+		control.runAnimation = "Jog1";
+		control.jumpAnimation = "AstronautFallingLoop";
+		player.transform.Find("JetLight").light.enabled = false;
+		player.transform.Find("Jet1").renderer.enabled = player.transform.Find("Jet2").renderer.enabled = false;
 		GameObject ragdoll = At(Root("PlayerRagdollFly"), 0, -1000, 0);
 		Add(Chain(ragdoll, "Armature_001/master/spine_base"), "robotArmAnimated");
 		ragdoll.transform.Find("Armature_001/master/spine_base").gameObject.AddComponent(typeof(Rigidbody));

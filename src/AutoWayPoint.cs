@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A waypoint of the companion's path. Every waypoint registers itself on Awake so FindClosest can
-/// search them all; connected lists the neighbours AI.PickNextWaypoint chooses from.
+/// search them all; at Start, connected lists the neighbours AI.PickNextWaypoint chooses from: the
+/// other waypoints in sight, with no solid collider in between.
 /// </summary>
 [System.Serializable]
 public class AutoWayPoint : MonoBehaviour
@@ -18,6 +19,22 @@ public class AutoWayPoint : MonoBehaviour
 	public virtual void Awake ()
 	{
 		waypoints.Add(this);
+	}
+
+	public virtual void Start ()
+	{
+		foreach (AutoWayPoint other in waypoints)
+		{
+			if (other == null || other == this)
+			{
+				continue;
+			}
+			Vector3 toOther = other.transform.position - transform.position;
+			if (!Physics.Raycast(transform.position, toOther, toOther.magnitude, -1))
+			{
+				connected.Push(other);
+			}
+		}
 	}
 
 	public static AutoWayPoint FindClosest (Vector3 pos)

@@ -5,8 +5,9 @@ using UnityEngine;
 /// enabled and not Frozen, it turns the Horizontal/Vertical input into a direction relative to the
 /// camera, walks, trots and then runs that way (walking only while walkOnly, holdObject or
 /// staggering), pulls the player down with gravity through verticalSpeed, fires the jetpack on
-/// "Jump" while canJet, and moves the CharacterController. It keeps the motion state current; cutscenes,
-/// deaths and teleports reset it, so a reset done after this frame's Update holds.
+/// "Jump" while canJet, and moves the CharacterController. It keeps the motion state current and plays
+/// its clip, and shows the jet while the jetpack lifts; cutscenes, deaths and teleports reset the
+/// state, so a reset done after this frame's Update holds.
 /// </summary>
 [System.Serializable]
 public class LPThirdPersonController : MonoBehaviour {
@@ -33,6 +34,10 @@ public class LPThirdPersonController : MonoBehaviour {
 	public CollisionFlags collisionFlags;											//what this frame's move touched
 	public CharacterState _characterState = CharacterState.Idle;
 	public string footstepsPlaying = "stopped";										//footstep loop playing: "walk", "run" or "stopped"
+	public string idleAnimation = "Standing";										//clip played when idle
+	public string walkAnimation;													//clip played when walking
+	public string runAnimation;														//clip played when trotting or running
+	public string jumpAnimation;													//clip played off the ground
 	[System.NonSerialized] public static float curSpeed;							//the player's ground speed, read by MasterCamera's auto-centring
 
 	private float walkSpeed = 2.0f;
@@ -48,12 +53,16 @@ public class LPThirdPersonController : MonoBehaviour {
 	private float hardLandingTime = 1.0f;
 	private float slideTime = 0.5f;
 	private float landTime;
+	private bool jetting;
 	private CharacterController controller;
 	private Transform cameraTransform;
 	private Transform footsteps;
 	private Transform footstepsWalk;
 	private GameObject bootDust;
 	private GameObject landingDust;
+	private Transform jetLight;
+	private Transform jet1;
+	private Transform jet2;
 
   public virtual void Start () {
 		controller = GetComponent(typeof(CharacterController)) as CharacterController;
@@ -63,6 +72,9 @@ public class LPThirdPersonController : MonoBehaviour {
 		}
 		footsteps = transform.Find("Footsteps");
 		footstepsWalk = transform.Find("FootstepsWalk");
+		jetLight = transform.Find("JetLight");
+		jet1 = transform.Find("Jet1");
+		jet2 = transform.Find("Jet2");
 		bootDust = GameObject.Find("BootDust");
 		landingDust = GameObject.Find("landingDust");
 		moveDirection = transform.TransformDirection(Vector3.forward);
@@ -128,6 +140,7 @@ public class LPThirdPersonController : MonoBehaviour {
 			verticalSpeed = 0;
 			if (canJet && Input.GetButtonDown("Jump")) {
 				verticalSpeed = jetSpeed;
+				jetting = true;
 			}
 		} else {
 			// Off the ground the speed and direction hold, and the input only steers a little.
@@ -164,6 +177,7 @@ public class LPThirdPersonController : MonoBehaviour {
 		}
 		if (grounded) {
 			verticalSpeed = 0;
+			jetting = false;
 		}
 
 		if (!grounded) {
@@ -178,7 +192,22 @@ public class LPThirdPersonController : MonoBehaviour {
 			_characterState = CharacterState.Running;
 		}
 
-		// The footstep loops and the dust follow the state.
+		// The clip, the footstep loops and the dust follow the state; the jet shows from the jump until the landing.
+		string clip = idleAnimation;
+		if (_characterState == CharacterState.Walking) {
+			clip = walkAnimation;
+		}
+		if (_characterState == CharacterState.Trotting || _characterState == CharacterState.Running) {
+			clip = runAnimation;
+		}
+		if (_characterState == CharacterState.Jumping) {
+			clip = jumpAnimation;
+		}
+		animation.CrossFade(clip);
+		jetLight.light.enabled = jetting;
+		jet1.renderer.enabled = jetting;
+		jet2.renderer.enabled = jetting;
+
 		string steps = "stopped";
 		if (_characterState == CharacterState.Walking) {
 			steps = "walk";

@@ -95,7 +95,6 @@ public class MasterCamera : MonoBehaviour
     public float vjRotation;
     [HideInInspector]
     public float hjRotation;
-    private float totalRotation;
     private float lasthjR;
     private float lasthR;
     [HideInInspector]
@@ -179,10 +178,10 @@ public class MasterCamera : MonoBehaviour
             return;
         if ((double) Input.GetAxis("Right Horizontal") != 0.0 || (double) Input.GetAxis("Mouse X") != 0.0)
         {
-            this.totalRotation += Input.GetAxis("Right Horizontal") * this.mouseHorizontal.sensitivity;
-            this.totalRotation += Input.GetAxis("Mouse X") * this.mouseHorizontal.sensitivity;
-            this.totalRotation = this.AngleClamp(this.totalRotation, this.mouseHorizontal.minimum, this.mouseHorizontal.maximum);
-            float num = this.totalRotation;
+            this.hRotation += Input.GetAxis("Right Horizontal") * this.mouseHorizontal.sensitivity;
+            this.hRotation += Input.GetAxis("Mouse X") * this.mouseHorizontal.sensitivity;
+            this.hRotation = this.AngleClamp(this.hRotation, this.mouseHorizontal.minimum, this.mouseHorizontal.maximum);
+            float num = this.hRotation;
             var rot = this.rotationObject.transform.localEulerAngles;
             rot.y = num;
             this.rotationObject.transform.localEulerAngles = rot;
@@ -202,7 +201,7 @@ public class MasterCamera : MonoBehaviour
             this.rotationObject.transform.localEulerAngles = rot;
             // Sync the yaw total so the next mouse or stick input continues from the auto-centred
             // heading.
-            this.totalRotation = this.rotationObject.transform.localEulerAngles.y;
+            this.hRotation = this.rotationObject.transform.localEulerAngles.y;
         }
     }
 

@@ -157,6 +157,18 @@ namespace UnityEngine
 						Vector3 min, max;
 						if (col == null || !col.enabled || col.isTrigger || col.destroyed || !col.Bounds(out min, out max)) continue;
 						if (!Overlaps(q - half, q + half, min, max)) continue;
+						if (Overlaps(p - half, p + half, min, max))
+						{
+							// Already inside the box: out of it the shortest way, not across it along the motion.
+							int b = 0;
+							float push = float.MaxValue;
+							for (int i = 0; i < 3; i++)
+								foreach (float s in new[] { Get(max, i) + Get(half, i) - Get(p, i), Get(min, i) - Get(half, i) - Get(p, i) })
+									if (Math.Abs(s) < Math.Abs(push)) { b = i; push = s; }
+							Set(ref p, b, Get(p, b) + push);
+							Set(ref q, b, Get(q, b) + push);
+							if (!Overlaps(q - half, q + half, min, max)) continue;
+						}
 						Set(ref q, a, d > 0 ? Get(min, a) - Get(half, a) : Get(max, a) + Get(half, a));
 						flags |= a == 1 ? (d < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
 						if (!hits.Contains(col)) hits.Add(col);

@@ -107,9 +107,11 @@ public class CutsceneAelitaTests : CutsceneTest
 		AutoWayPoint next = (AutoWayPoint)scene.newWayPoint.gameObject.AddComponent(typeof(AutoWayPoint));
 		Scenes.Root("pathStart", typeof(AutoWayPoint)).transform.position = new Vector3(0, 0, -2);
 		((AI)aelita.GetComponent(typeof(AI))).trackAutoLight = Scenes.Root("trackLight").transform;
+		Scenes.Ground();
 		Scenes.Wake();
 		Host.Step(0.02f);
 		aelita.transform.parent = Player.transform.Find("Armature_001/master/spine_base");
+		aelita.transform.localPosition = new Vector3(0.7f, -0.16f, -0.04f);	// in the player's arms, 0.16 into the ground
 		aelita.collider.enabled = false;
 
 		Enter(scene);
@@ -120,6 +122,7 @@ public class CutsceneAelitaTests : CutsceneTest
 		Assert.True(aelita.collider.enabled);
 		Assert.Same(next, AI.curWayPoint);
 		Assert.True(aelita.animation.IsPlaying("WalkCycle1"));
+		Assert.True(Vector3.Distance(new Vector3(0.7f, -0.16f, -0.04f), aelita.transform.position) < 0.5f);
 		float before = Vector3.Distance(aelita.transform.position, next.transform.position);
 		RunTo(2.5f);
 		Assert.True(Vector3.Distance(aelita.transform.position, next.transform.position) < before - 1f);

@@ -53,6 +53,10 @@ public class WorldCameraTests : SceneTest
 		Host.Step(0.02f);
 		Assert.Equal(15f, Pivot.localEulerAngles.y, 3);
 		Assert.Equal(-15f, Pitch, 3);
+		Pivot.localRotation = Quaternion.identity;	// as a cutscene hands the rig back
+		World.Get<MasterCamera>("MasterCameraRig").hRotation = 0;
+		Host.Step(0.02f);
+		Assert.Equal(15f, Pivot.localEulerAngles.y, 3);
 		Host.SetAxis("Mouse X", 0);
 		Host.SetAxis("Mouse Y", 0);
 

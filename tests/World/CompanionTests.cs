@@ -20,7 +20,6 @@ public class WorldCompanionTests : SceneTest
 		{
 			points[i] = World.Script<AutoWayPoint>("wayPoint" + i);
 			points[i].transform.position = at[i];
-			if (i > 0) points[i - 1].connected.Push(points[i]);
 		}
 		points[2].stopHere = true;
 		Scenes.Wake();

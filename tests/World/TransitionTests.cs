@@ -78,6 +78,14 @@ public class WorldTransitionTests : SceneTest
 		Assert.True(music.volume <= 0f);
 		Host.Run(10f);
 		Assert.True(portal == null);
+
+		Host.SetAxis("Vertical", 0.3f);
+		Host.Run(0.5f);
+		Light jet = GameObject.Find("JetLight").light;
+		Assert.True(player.animation.IsPlaying("SimpleWalk") && !jet.enabled);
+		Host.PressButton("Jump");
+		Host.Step(0.02f);
+		Assert.True(jet.enabled && GameObject.Find("Jet1").renderer.enabled);
 	}
 
 	[Fact]

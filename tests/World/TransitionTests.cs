@@ -80,6 +80,14 @@ public class WorldTransitionTests : SceneTest
 		Host.Run(10f);
 		Assert.True(portal == null);
 		AssertScreenUncovered();
+
+		Host.SetAxis("Vertical", 0.3f);
+		Host.Run(0.5f);
+		Light jet = GameObject.Find("JetLight").light;
+		Assert.True(player.animation.IsPlaying("SimpleWalk") && !jet.enabled);
+		Host.PressButton("Jump");
+		Host.Step(0.02f);
+		Assert.True(jet.enabled && GameObject.Find("Jet1").renderer.enabled);
 	}
 
 	[Fact]

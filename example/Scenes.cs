@@ -196,7 +196,8 @@ public static class Scenes
 
 	/// <summary>
 	/// /Player (tag Player) with CharacterController, LPThirdPersonController, characterDamage and Animation,
-	/// the children the scripts look up, and the ragdoll prefab that characterDamage clones on a death.
+	/// the children the scripts look up (the robot arm's tip robotArmTarget with its gripper armPickUpArea),
+	/// and the ragdoll prefab that characterDamage clones on a death.
 	/// </summary>
 	public static GameObject BuildPlayer()
 	{
@@ -208,7 +209,9 @@ public static class Scenes
 		Add(player, "pickUpArea");
 		Add(player, "Footsteps", typeof(AudioSource));
 		Add(player, "FootstepsWalk", typeof(AudioSource));
-		Add(player, "robotArm", typeof(robotArmControl));
+		GameObject tip = Add(Add(player, "robotArm", typeof(robotArmControl)), "robotArmTarget", typeof(CharacterController), typeof(makeArmPushStuff), typeof(deployCollider));
+		tip.transform.localPosition = new Vector3(0, 0.5f, 1);	// the arm's tip rests in front of the player's chest
+		Add(tip, "armPickUpArea", typeof(BoxCollider), typeof(gripItem)).collider.isTrigger = true;
 		Add(player, "AstronautMesh", typeof(SkinnedMeshRenderer));
 		Add(player, "JetLight", typeof(Light));
 		Add(player, "Jet1", typeof(ParticleRenderer));

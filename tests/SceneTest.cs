@@ -43,6 +43,42 @@ public abstract class SceneTest : IDisposable
 		return value;
 	}
 
+	/// <summary>A trigger box of 0.3 for the i-th button of a row 2 in front of a player at the origin, at the arm's height.</summary>
+	protected static void ButtonBox(GameObject button, int i)
+	{
+		BoxCollider box = (BoxCollider)button.AddComponent(typeof(BoxCollider));
+		box.isTrigger = true;
+		box.size = new Vector3(0.3f, 0.3f, 0.3f);
+		button.transform.position = new Vector3(0.4f * i - 0.6f, 0.5f, 2);
+	}
+
+	/// <summary>
+	/// Steers the robot arm's tip by input (arm mode on, the player facing +z) until its place is inside the box;
+	/// returns the tip's collider for the trigger message that physics would then send.
+	/// </summary>
+	protected static Collider ArmReach(Collider target)
+	{
+		BoxCollider box = (BoxCollider)target;
+		Transform tip = GameObject.Find("/Player/robotArm/robotArmTarget").transform;
+		string[] axes = { "Horizontal", "Mouse Y", "Vertical" };
+		for (int frame = 0; frame < 300; frame++)
+		{
+			Vector3 d = box.transform.position + box.center - tip.position;
+			float[] off = { d.x, d.y, d.z }, half = { box.size.x / 2, box.size.y / 2, box.size.z / 2 };
+			bool inside = true;
+			for (int a = 0; a < 3; a++)
+			{
+				float steer = Math.Abs(off[a]) < half[a] ? 0 : Math.Sign(off[a]);
+				inside &= steer == 0;
+				Host.SetAxis(axes[a], steer);
+			}
+			if (inside) return tip.collider;
+			Host.Step(0.02f);
+		}
+		Assert.Fail("the arm's tip cannot reach " + box.name);
+		return null;
+	}
+
 	public void Dispose()
 	{
 		Assert.Equal(0, Host.ExceptionCount);

@@ -1,4 +1,4 @@
-// Machines worked by the player: the crane switch (J42), the relic door puzzle (J43), the robot arm's proximity lock (J44).
+// Machines worked by the player: the crane switch (J42), the relic door puzzle (J43), the robot arm's proximity lock and reach (J44).
 using UnityEngine;
 using Xunit;
 
@@ -65,11 +65,16 @@ public class CutsceneMachineTests : CutsceneTest
 	}
 
 	doorRelicPuzzle puzzle;
-	Collider armTarget;
 
-	/// <summary>relicDoor → {doorRight → {puzzle → {doorPuzzleButton×n → doorBtnMesh, failureSound}, greenLight, redLight}, doorLeft, glowingRing}.</summary>
+	/// <summary>
+	/// relicDoor → {doorRight → {puzzle → {doorPuzzleButton×n → doorBtnMesh, failureSound}, greenLight, redLight}, doorLeft, glowingRing},
+	/// the buttons in front of the player, whose arm is out.
+	/// </summary>
 	doorRelicPuzzleButton[] BuildDoor(params int[] values)
 	{
+		inventory.hasArm = true;
+		Scenes.BuildStd();
+		Scenes.Ground();
 		GameObject frame = Scenes.Root("relicDoor");
 		GameObject right = Scenes.Add(frame, "doorRight", typeof(AudioSource));
 		Scenes.Add(frame, "doorLeft");
@@ -84,19 +89,19 @@ public class CutsceneMachineTests : CutsceneTest
 		{
 			GameObject button = Scenes.Add(puzzle.gameObject, "doorPuzzleButton", typeof(doorRelicPuzzleButton));
 			Scenes.Add(button, "doorBtnMesh");
+			ButtonBox(button, i);
 			buttons[i] = (doorRelicPuzzleButton)button.GetComponent(typeof(doorRelicPuzzleButton));
 			buttons[i].buttonValue = values[i];
 		}
-		armTarget = Scenes.Root("robotArmTarget", typeof(BoxCollider)).collider;
 		mainMenu.LC = Scenes.Root("loadingCamera", typeof(Camera), typeof(Animation), typeof(AudioSource));
 		Scenes.Wake();
-		Host.Step(0.02f);
+		Press("Arm");
 		return buttons;
 	}
 
-	void Push(doorRelicPuzzleButton button)
+	static void Push(doorRelicPuzzleButton button)
 	{
-		button.gameObject.SendMessage("OnTriggerEnter", armTarget);
+		button.gameObject.SendMessage("OnTriggerEnter", ArmReach(button.collider));
 		Host.Step(0.02f);
 	}
 
@@ -113,16 +118,17 @@ public class CutsceneMachineTests : CutsceneTest
 		Assert.Equal(10, puzzle.codeNumber);
 		Push(b[1]);
 		Push(b[2]);
+		float opened = Time.time;
 
 		Assert.True(puzzle.doorOpen);
 		Assert.True(GameObject.Find("doorRight").audio.isPlaying);
 		Host.Run(1f);
 		Assert.True(GameObject.Find("doorRight").transform.localPosition.y > 0.09f);
 		Assert.True(GameObject.Find("doorLeft").transform.localPosition.y < -0.09f);
-		RunTo(13.5f);
+		RunTo(opened + 13.4f);
 		Assert.Null(loaded);
 		Assert.True(mainMenu.LC.camera.enabled);
-		RunTo(14.5f);
+		RunTo(opened + 14.4f);
 		Assert.Equal("crater", loaded);
 	}
 
@@ -144,14 +150,14 @@ public class CutsceneMachineTests : CutsceneTest
 	}
 
 	[Fact]
-	public void ArmTouchingSomethingCannotDeployUntilItLetsGo()
+	public void ArmTouchingSomethingCannotDeployOrMoveAndTheTipStaysWithinReach()
 	{
 		inventory.hasArm = true;
 		inventory.canUseArm = true;
 		inventory.disableArm = false;
 		robotArmControl.robotArmMode = false;
 		GameObject player = Scenes.BuildStd();
-		GameObject arm = Scenes.Add(player.transform.Find("robotArm").gameObject, "armCollider", typeof(BoxCollider), typeof(deployCollider));
+		GameObject arm = player.transform.Find("robotArm/robotArmTarget").gameObject;
 		Collider wall = Scenes.Root("wall", typeof(BoxCollider)).collider;
 		Scenes.Wake();
 		Host.Step(0.02f);
@@ -168,5 +174,19 @@ public class CutsceneMachineTests : CutsceneTest
 		arm.SendMessage("OnTriggerExit", wall);
 		Press("Arm");
 		Assert.True(robotArmControl.robotArmMode);
+		Assert.True(Get<MCScroll>("MasterCameraRig").activateFPS);
+
+		Vector3 rest = arm.transform.localPosition;
+		Host.SetAxis("Horizontal", 1);
+		Host.Run(2f);
+		Assert.Equal(1.5f, Vector3.Distance(rest, arm.transform.localPosition), 3);
+		arm.SendMessage("OnTriggerStay", wall);
+		Host.SetAxis("Horizontal", -1);
+		Host.Run(0.5f);
+		Assert.Equal(1.5f, Vector3.Distance(rest, arm.transform.localPosition), 3);
+		Host.SetAxis("Horizontal", 0);
+		Press("Arm");
+		Assert.False(robotArmControl.robotArmMode || Get<MCScroll>("MasterCameraRig").activateFPS);
+		Assert.True(arm.transform.localPosition == rest);
 	}
 }

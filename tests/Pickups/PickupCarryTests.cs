@@ -58,20 +58,21 @@ public class PickupCarryTests : PickupTest
 	public void ArmGripCarriesARockAndReleasesItUpwards()
 	{
 		BuildPlayer(true);
-		GameObject grip = Scenes.Chain(player.transform.Find("robotArm").gameObject, "robotArmTarget/armPickUpArea");
-		grip.AddComponent(typeof(gripItem));
+		GameObject grip = player.transform.Find("robotArm/robotArmTarget/armPickUpArea").gameObject;
 		GameObject rock = Rock();
 		Host.Run(2.1f);
 
+		ArmReach(rock.collider);
 		grip.SendMessage("OnTriggerStay", rock.collider);
 		Press("Interact");
 		Assert.Equal(RigidbodyConstraints.FreezeAll, rock.rigidbody.constraints);
 		Assert.False(rock.GetComponent<glowRocks>().floating);
 		Assert.Equal(15, rock.layer);
-		grip.transform.position = new Vector3(3, 2, 1);
-		Host.Step(0.02f);
-		Assert.True(Vector3.Distance(grip.transform.position, rock.transform.position) < 0.01f);
+		Host.SetAxis("Horizontal", 1);
 		Host.Run(0.5f);
+		Host.SetAxis("Horizontal", 0);
+		Assert.True(grip.transform.position.x > 0.7f);
+		Assert.True(Vector3.Distance(grip.transform.position, rock.transform.position) < 0.01f);
 		Press("Interact");
 		Assert.Equal(RigidbodyConstraints.None, rock.rigidbody.constraints);
 		Assert.True(rock.rigidbody.velocity.y > 0f);

@@ -20,7 +20,7 @@ public class PickupPowerTests : PickupTest
 		GameObject player = Scenes.BuildPlayer();
 		Scenes.Wake();
 		Ground();
-		gripItem arm = (gripItem)Scenes.Chain(player.transform.Find("robotArm").gameObject, "robotArmTarget/armPickUpArea").AddComponent(typeof(gripItem));
+		gripItem arm = (gripItem)player.transform.Find("robotArm/robotArmTarget/armPickUpArea").GetComponent(typeof(gripItem));
 		GameObject monolith = Obj("monolith", null, typeof(AudioSource));
 		ParticleEmitter power = Emitter("powerParticles", monolith), power2 = Emitter("powerParticles2", monolith);
 		power.gameObject.AddComponent(typeof(AudioSource));
@@ -32,6 +32,10 @@ public class PickupPowerTests : PickupTest
 		Collider slide = Obj("RockSlide", triggers, typeof(BoxCollider)).collider;
 		slide.enabled = false;
 		monolithPowerUp socket = Add<monolithPowerUp>("socket", monolith);
+		BoxCollider hole = (BoxCollider)socket.gameObject.AddComponent(typeof(BoxCollider));
+		hole.isTrigger = true;
+		hole.size = new Vector3(0.4f, 0.4f, 0.4f);
+		hole.transform.position = new Vector3(0.5f, 0.2f, 2);
 		socket.enablePlatform = socket.enableDoor = socket.enableRing = true;
 		movingPlatformSwitch lift = Device<movingPlatformSwitch>("liftSwitch");
 		lift.controlActive = false;
@@ -39,8 +43,13 @@ public class PickupPowerTests : PickupTest
 		socket.doorButtons = Device<doorRelicPuzzle>("doorButtons").gameObject;
 		socket.ringCutsceneWaypoint = Device<cutsceneActivateRing>("ringCutscene").gameObject;
 		GameObject rock = Rock();
-		Host.Step(0.02f);
+		Host.Run(0.6f);	// the gripper offers nothing in its first 0.5 s
+		ArmReach(rock.collider);
+		arm.gameObject.SendMessage("OnTriggerStay", rock.collider);
+		Press("Interact");
 
+		ArmReach(hole);
+		Assert.True(rock.transform.position == arm.transform.position);
 		Enter(socket, rock.collider);
 		Assert.True(crane.controlActive && lift.controlActive && slide.enabled);
 		Assert.True(socket.doorButtons.GetComponent<doorRelicPuzzle>().enableDoor);

@@ -5,10 +5,6 @@ using Xunit;
 
 public class PickupRingTests : PickupTest
 {
-	readonly Collider arm;
-
-	public PickupRingTests() { arm = Touch("robotArmTarget"); }
-
 	static ringPowerPuzzleButton[] Buttons(GameObject panel, params int[] values)
 	{
 		Obj("failureSound", panel, typeof(AudioSource));
@@ -20,22 +16,33 @@ public class PickupRingTests : PickupTest
 			buttons[i] = Add<ringPowerPuzzleButton>("ringPuzzleButton", panel);
 			buttons[i].buttonValue = values[i];
 			Obj("btnMesh", buttons[i].gameObject);
+			ButtonBox(buttons[i].gameObject, i);
 		}
 		return buttons;
 	}
 
 	static GameObject Effect(string name) { return Add<ParticleSystem>(name).gameObject; }
 
-	void Hit(ringPowerPuzzleButton button)
+	/// <summary>The player, with the arm, on the ground at the origin; the Arm button puts arm mode on.</summary>
+	static void ArmPlayer()
 	{
-		Enter(button, arm);
+		inventory.hasArm = true;
+		Scenes.BuildPlayer();
+		Scenes.Wake();
+		Ground();
+		Press("Arm");
+	}
+
+	static void Hit(ringPowerPuzzleButton button)
+	{
+		Enter(button, ArmReach(button.collider));
 		Host.Step(0.02f);
 	}
 
 	[Fact]
 	public void TwoGlowRocksEnableThePanelAndTheExactCodeRaisesTheRing()
 	{
-		robotArmControl.robotArmMode = true;
+		ArmPlayer();
 		ringPowerPuzzle panel = Obj("panel", null, typeof(AudioSource), typeof(ringPowerPuzzle)).GetComponent<ringPowerPuzzle>();
 		panel.ringEnabled = false;
 		ringPowerPuzzleButton[] b = Buttons(panel.gameObject, 10, 8, 6, 5);
@@ -57,6 +64,7 @@ public class PickupRingTests : PickupTest
 			sockets[i].panelToActivate = panel.gameObject;
 		}
 		Collider rock = Touch("glowRock");
+		rock.isTrigger = true;
 		Host.Step(0.02f);
 		Assert.False(panel.aelitaBridgeFlyingTrigger.active);
 
@@ -77,7 +85,7 @@ public class PickupRingTests : PickupTest
 		Host.Run(1f);
 		Assert.False(panel.aelitaBridgeFlyingTrigger.active);
 
-		robotArmControl.robotArmMode = false;
+		Press("Arm");
 		Host.Run(2.1f);
 		Assert.True(panel.aelitaBridgeFlyingTrigger.active);
 		Assert.True(panel.floatingRing.animation.IsPlaying("hugeRingFloatUp"));
@@ -93,7 +101,6 @@ public class PickupRingTests : PickupTest
 	[InlineData(true)]
 	public void HalfRingFloatsFreesThePiecesAndTheMovedBlockPowersTheBridge(bool diabol)
 	{
-		robotArmControl.robotArmMode = false;
 		GameObject ring = Obj("halfRing", null, typeof(AudioSource), typeof(ParticleSystem));
 		ring.transform.position = new Vector3(0, 5, 0);
 		Obj("ringLoopSound", ring, typeof(AudioSource));
@@ -142,7 +149,12 @@ public class PickupRingTests : PickupTest
 		puzzle.activateOnStart = diabol;
 		Host.Step(0.02f);
 
-		if (!diabol) foreach (ringPowerPuzzleButton button in b) Hit(button);
+		if (!diabol)
+		{
+			ArmPlayer();
+			foreach (ringPowerPuzzleButton button in b) Hit(button);
+			Press("Arm");
+		}
 		Assert.Equal(!diabol, (bool)puzzle.ringActivated);
 		Host.Run(3f);
 		Assert.InRange(ring.transform.position.y, 5.5f, 6f);

@@ -19,7 +19,7 @@ public abstract class PickupTest : SceneTest
 		return (T)Obj(name, parent, typeof(T)).GetComponent(typeof(T));
 	}
 
-	/// <summary>A collider on a new object of that name (Player, pickUpArea, glowRock, robotArmTarget, ...).</summary>
+	/// <summary>A collider on a new object of that name (Player, pickUpArea, glowRock, ...).</summary>
 	protected static Collider Touch(string name, string tag = "Untagged")
 	{
 		Collider c = Add<BoxCollider>(name);

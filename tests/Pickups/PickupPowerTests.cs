@@ -43,7 +43,7 @@ public class PickupPowerTests : PickupTest
 		socket.doorButtons = Device<doorRelicPuzzle>("doorButtons").gameObject;
 		socket.ringCutsceneWaypoint = Device<cutsceneActivateRing>("ringCutscene").gameObject;
 		GameObject rock = Rock();
-		Host.Run(0.6f);	// the gripper offers nothing in its first 0.5 s
+		Host.Run(2.1f);	// the rock starts floating within 2 s, and the gripper offers nothing in its first 0.5 s
 		ArmReach(rock.collider);
 		arm.gameObject.SendMessage("OnTriggerStay", rock.collider);
 		Press("Interact");

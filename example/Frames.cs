@@ -64,13 +64,18 @@ public static class Frames
 		return new Vector3((float)Math.Round(v.x * steps) + 0f, (float)Math.Round(v.y * steps) + 0f, (float)Math.Round(v.z * steps) + 0f);
 	}
 
-	/// <summary>One line: time, level, menu flags, chapter, player place, PDA entries and script exceptions.</summary>
+	/// <summary>One line: time, level, menu flags, chapter, PDA state and shown windows, player place, PDA entries and script exceptions.</summary>
 	public static string Status()
 	{
 		StringBuilder s = new StringBuilder();
 		s.AppendFormat("[t={0:0.0}s] level={1} menu={2} pause={3} chapter={4} levelStart={5} sceneStart={6}", Time.time,
 			Application.loadedLevelName == "" ? "(menu scene)" : Application.loadedLevelName,
 			mainMenu.showMainMenu ? "shown" : "hidden", pauseMenu.showMenu ? "shown" : "hidden", logTracker.curChap, mainMenu.levelStart, mainMenu.sceneStart);
+		s.Append(" pda=").Append(showHidePDA.disablePDA ? "disabled" : showHidePDA.pdaIsOpen ? "shown" : "hidden");
+		GameObject master = GameObject.Find("/masterController");
+		showHidePDA handheld = master == null ? null : (showHidePDA)master.GetComponent(typeof(showHidePDA));
+		if (showHidePDA.pdaIsOpen && handheld != null)
+			s.Append(" window=").Append((handheld.docPanel.active ? "doc," : "") + (handheld.logPanel.active ? "log," : "") + (handheld.sciPanel.active ? "sci," : "")).Length--;
 		GameObject player = GameObject.Find("/Player");
 		GameObject rig = GameObject.Find("/MasterCameraRig");
 		if (player != null) s.Append(" player=").Append(player.transform.position);

@@ -92,17 +92,16 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 	}
 	
 	
-	/// <summary>
-	/// Unlike the root girl cutscene, this does not check event1Enabled, so the sequence can start
-	/// again on another entry until the collider is destroyed at the end.
-	/// </summary>
 	public void  OnTriggerEnter ( Collider other  ){
-		if(other.gameObject.name == "Player"){
+		if(other.gameObject.name == "Player" && event1Enabled){
 			StartCoroutine(aelitaWarning());
 		}
 	}
 	
 	public IEnumerator aelitaWarning () {
+		// Cleared before the first yield, so entering the trigger again during the fade cannot
+		// start another run.
+		event1Enabled=false;
 		// The screen fades to black first, so the player and camera jumps below happen out of
 		// sight.
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
@@ -110,7 +109,6 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		
 		event1Active=true;	
-		event1Enabled=false;
 		event1Time = Time.time;
 		
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen=true;

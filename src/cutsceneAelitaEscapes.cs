@@ -96,7 +96,7 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if ((other.gameObject.name) == "Player")
+        if ((other.gameObject.name) == "Player" && event1Enabled)
         {
             StartCoroutine(startCutscene());
         }
@@ -104,12 +104,12 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 
     public IEnumerator startCutscene()
     {
+        event1Enabled = false;
         FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
 
         yield return new WaitForSeconds(0.5f);
 
         event1Active = true;
-        event1Enabled = false;
         event1Time = Time.time;
 
         (player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;

@@ -20,7 +20,7 @@ public class cutsceneHideBed : MonoBehaviour
 	
 	public virtual void OnTriggerEnter (Collider other)
 	{
-		 if(other.gameObject.name == "Player")
+		 if(other.gameObject.name == "Player" && floatingBed)
 		 {
 		 	StartCoroutine(hideBed());
 		}

@@ -63,16 +63,16 @@ public class cutsceneRobotArm : MonoBehaviour
 
     public void OnTriggerEnter( Collider other )
     {
-        if ( other.gameObject.name == "Player" ) StartCoroutine( GiveArm() );
+        if ( other.gameObject.name == "Player" && event1Enabled ) StartCoroutine( GiveArm() );
     }
 
     public IEnumerator GiveArm()
     {
+        event1Enabled = false;
         FadeInOrOut.FadeAndLoadLevel( false, Color.black, 0.5f, 0 );
         yield return new WaitForSeconds( 0.5f );
 
         event1Active = true;
-        event1Enabled = false;
         event1Time = Time.time;
 
         ((LPThirdPersonController)player.GetComponent( "LPThirdPersonController" )).Frozen = true;
@@ -123,8 +123,8 @@ public class cutsceneRobotArm : MonoBehaviour
         ((MasterCamera)mcCamera.GetComponent( "MasterCamera" )).preferredDistance = 8;
         ((Behaviour)mcCamera.GetComponent( "MCScroll" )).enabled = true;
 
-        // The arm swap happens while the screen is dark. Destroying the collider here is what
-        // stops the trigger from firing again.
+        // The arm swap happens while the screen is dark. event1Enabled already keeps the trigger
+        // from starting another run; destroying the collider removes it for good.
         Destroy( robotArmObject );
         Destroy( collider );
         foreach ( Renderer propRenderer in propRenderers ) propRenderer.enabled = true;

@@ -241,10 +241,10 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 	  
 	  camera1.camera.fieldOfView = 40;	  
 	  
+	  player.transform.position = playerWaypoint4.transform.position;
 	  mcCamera.transform.position = cameraWaypoint4.transform.position;
 	  mcCamera.transform.LookAt(new Vector3(player.transform.position.x, player.transform.position.y + 8, player.transform.position.z));
 	  
-	  player.transform.position = playerWaypoint4.transform.position;
 	  player.animation["LookingUp"].wrapMode = WrapMode.ClampForever;
 	  player.animation.Play("LookingUp");
 	  

@@ -392,6 +392,7 @@ public partial class landingSiteStartScript : MonoBehaviour
 
 		yield return new WaitForSeconds(3);
 		
+		introSceneActive = false;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 		

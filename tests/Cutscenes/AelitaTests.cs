@@ -18,7 +18,12 @@ public class CutsceneAelitaTests : CutsceneTest
 		Scenes.Wake();
 		Host.Step(0.02f);
 
+		Transform pivot = Rig.transform.Find("MC.LocationAdjustment");
+		Vector3 pivotAt = pivot.localPosition = new Vector3(0, 1.5f, 0);	// the rig's usual height offset
+		float near = Camera1.nearClipPlane;
 		Enter(scene);
+		RunTo(0.3f);
+		Enter(scene); // stepping out and back in during the fade
 
 		RunTo(1f);
 		Assert.True(Controller.Frozen && !Master.enabled && !inventory.headlampAllowed);
@@ -32,6 +37,8 @@ public class CutsceneAelitaTests : CutsceneTest
 		foreach (GameObject light in lights) Assert.Equal(0.5f, light.light.intensity);
 		Assert.Equal(330f, Rig.transform.localEulerAngles.y, 2);
 		Assert.Equal(60f, Camera1.fieldOfView);
+		Assert.Equal(pivotAt, pivot.localPosition);
+		Assert.Equal(near, Camera1.nearClipPlane);
 		Assert.True(Master.enabled && !Controller.Frozen && inventory.headlampAllowed);
 		Assert.Equal(scene.aelitaWaypoint2.position, aelita.transform.position);
 		Assert.True(scene.targetMusic.audio.isPlaying);

@@ -84,8 +84,11 @@ public class adjustEnvironment : UnityEngine.MonoBehaviour
 			// exactly on the target values. This runs only when fadeTime is non-zero, because the
 			// zero case never sets fadeFog.
 			this.fadePercent = (UnityEngine.Time.time - this.startTime) / this.fadeTime;
-			this.lerpFog = UnityEngine.Mathf.Lerp(this.oldFogDensity, this.fogDensity, this.fadePercent);
-			UnityEngine.RenderSettings.fogDensity = this.lerpFog;
+			if (this.fogDensity != 0)
+			{
+				this.lerpFog = UnityEngine.Mathf.Lerp(this.oldFogDensity, this.fogDensity, this.fadePercent);
+				UnityEngine.RenderSettings.fogDensity = this.lerpFog;
+			}
 			this.lerpCamFogHeight = UnityEngine.Mathf.Lerp(this.oldCamFogHeight, this.cameraFogHeight, this.fadePercent);
 			(this.camera1.GetComponent("GlobalFog") as GlobalFog).height = this.lerpCamFogHeight;
 			// The fade stops once the fraction reaches 1. The final Lerp has already written the
@@ -146,7 +149,7 @@ public class adjustEnvironment : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.RenderSettings.skybox = this.newSky;
 		}
-		if (this.setSunIntensity)
+		if (this.setSunIntensity && this.priSun && this.secSun)
 		{
 			(this.priSun.light as UnityEngine.Light).enabled = true;
 			(this.secSun.light as UnityEngine.Light).enabled = true;
@@ -190,6 +193,7 @@ public class adjustEnvironment : UnityEngine.MonoBehaviour
 			// The current height becomes the fade's start, and Update moves it toward
 			// cameraFogHeight. With no fade the target is set at once.
 			this.oldCamFogHeight = (this.camera1.GetComponent("GlobalFog") as GlobalFog).height;
+			this.fadeFog = true;
 		}
 		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.cameraFogColor, null))
 		{

@@ -13,6 +13,7 @@ public class alertMsg : MonoBehaviour {
 	public GameObject alertLabel;													//the UILabel which displays the text
 	public GameObject blackBox;
 	public GameObject tween;														//performs the opening/closing animation
+	private int alertCount;															//counts the alerts shown; only the newest closes the box
 
   /// <summary>
   /// Other scripts request an alert by setting the statics and then showAlert. silentMsg and
@@ -28,10 +29,11 @@ public class alertMsg : MonoBehaviour {
 	}
 
   /// <summary>
-  /// A second alert within msgLength overwrites the label, and the first coroutine still closes the
-  /// box on its own timer.
+  /// A second alert within msgLength overwrites the label, and the box then closes on the second
+  /// alert's timer, not the first's.
   /// </summary>
   public virtual System.Collections.IEnumerator displayMessage (string alertMessage, bool silentMsg, float msgLength) {
+		int thisAlert = ++alertCount;
 		//check for silentMsg
 		if (silentMsg == false) {
 			//play sound
@@ -41,8 +43,8 @@ public class alertMsg : MonoBehaviour {
 		(tween.GetComponent("TweenPosition") as TweenPosition).PlayReverse();
 		alertLabel.GetComponent<UILabel>().text = alertMessage; 
 		yield return new WaitForSeconds(msgLength);
-		//replay tween
-		(tween.GetComponent("TweenPosition") as TweenPosition).PlayForward();
+		//replay tween, unless a newer alert is on screen
+		if (thisAlert == alertCount) (tween.GetComponent("TweenPosition") as TweenPosition).PlayForward();
 	}
 
 	public virtual void Main () {

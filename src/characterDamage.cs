@@ -348,9 +348,6 @@ public class characterDamage : MonoBehaviour
 				Transform flames = (Transform)UnityEngine.Object.Instantiate(firePrefab, ((Component)this).transform.position, ((Component)this).transform.rotation);
 				flames.parent = deadSpine.transform;
 			}
-			// justFall is cleared only when a ragdoll is spawned. If deadReplacement is
-			// unassigned, the flag carries over into the next death.
-			justFall = false;
 		}
 		if (inventory.carryAelita && (bool)deadReplacementAelita)
 		{
@@ -378,6 +375,8 @@ public class characterDamage : MonoBehaviour
 				aelitaFlames.parent = deadSpineAelita.transform;
 			}
 		}
+		// justFall is cleared once both ragdolls have used it, so it holds for this death only.
+		justFall = false;
 		if (fireDeath)
 		{
 			fireDeath = false;

@@ -46,6 +46,7 @@ public class oxygenLevels : MonoBehaviour {
 		}
 		if (lowOxStart) {
 			lowOxStart = false;
+			lowOxInactive = false;
 			// Breathing starts at once, but vision worsens after 10 seconds and the player dies 45
 			// seconds after that, 55 seconds from the start.
 			startDelay = Time.time + 10.0f;
@@ -83,6 +84,7 @@ public class oxygenLevels : MonoBehaviour {
 			lowOxActive = false;
 			lowOxStop = false;
 			lowOxInactive = true;
+			resetTimer = false;
 			gasses.particleEmitter.emit=false;
 			StartCoroutine(stopBreathing());
 			(camera1.GetComponent("NoiseEffect") as NoiseEffect).grainSize = 1;
@@ -105,14 +107,15 @@ public class oxygenLevels : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After a 5 second pause the hazard restarts with longer limits: 20 seconds grace, then 65
-	/// more before death.
+	/// After a 5 second pause the hazard restarts, unless it was stopped meanwhile, with longer
+	/// limits: 20 seconds grace, then 65 more before death.
 	/// </summary>
 	public IEnumerator resetOnDeath () {
 		breathingSound.audio.volume = 0.0f;
 		breathingSound.audio.Stop();
 		gasses.particleEmitter.emit=false;
 		yield return new WaitForSeconds(5.0f);
+		if (lowOxInactive) yield break;
 		lowOxActive = true;
 		lowOxStop = false;
 		lowOxInactive = false;

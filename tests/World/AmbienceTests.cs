@@ -43,6 +43,29 @@ public class WorldAmbienceTests : SceneTest
 	}
 
 	[Fact]
+	public void ZoneWithoutSunsOrDensityFadesTheCameraFogHeightAlone()
+	{
+		World.Std();
+		var zone = World.Script<adjustEnvironment>("zone");
+		zone.fogDensity = 0;
+		zone.fadeTime = 1;
+		zone.cameraFogHeight = 50;
+		zone.cameraFogStartDistance = 7;
+		Scenes.Wake();
+		RenderSettings.fogDensity = 0.01f;
+		Host.Step(0.02f);
+
+		World.Enter(zone);
+		var fog = World.Get<GlobalFog>(World.Camera);
+		Assert.Equal(7f, fog.startDistance);
+		Host.Run(0.5f);
+		Assert.InRange(fog.height, 20f, 30f);
+		Host.Run(0.6f);
+		Assert.Equal(50f, fog.height, 3);
+		Assert.Equal(0.01f, RenderSettings.fogDensity);
+	}
+
+	[Fact]
 	public void DimZoneHalvesTheSunsUntilLeftAndTheMonolithBlastLightFades()
 	{
 		World.Std();
@@ -132,6 +155,11 @@ public class WorldAmbienceTests : SceneTest
 		World.Near(tween.to, tween.transform.localPosition);
 
 		label.text = "";
+		door.hasPower = true;
+		World.Enter(door);
+		Host.Step(0.02f);
+		Assert.Equal("", label.text);
+		door.hasPower = false;
 		World.Enter(door);
 		Host.Step(0.02f);
 		Assert.Equal("This door has no power.", label.text);

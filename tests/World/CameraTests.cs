@@ -74,6 +74,28 @@ public class WorldCameraTests : SceneTest
 	}
 
 	[Fact]
+	public void ADeadlyFallWhileCarryingAelitaThrowsHerRagdollAsGentlyAsThePlayers()
+	{
+		GameObject player = World.Std();
+		GameObject aelita = Scenes.Root("Aelita");
+		Scenes.Add(aelita, "Body", typeof(SkinnedMeshRenderer));
+		Scenes.Add(aelita, "Eyes", typeof(SkinnedMeshRenderer));
+		GameObject aelitaRagdoll = Scenes.Root("AelitaRagdoll");
+		Scenes.Chain(aelitaRagdoll, "Armature_001/master/spine_base").AddComponent(typeof(Rigidbody));
+		var damage = (characterDamage)player.GetComponent(typeof(characterDamage));
+		damage.deadReplacementAelita = aelitaRagdoll.transform;
+		Scenes.Wake();
+		inventory.carryAelita = true;
+		player.transform.position = new Vector3(0, 30, 0);
+		for (int frame = 0; frame < 200 && !damage.isDead; frame++) Host.Step(0.02f);
+
+		Assert.True(logTracker.deathByFall);
+		Vector3 thrown = GameObject.Find("/PlayerRagdollFly(Clone)/Armature_001/master/spine_base").rigidbody.velocity;
+		Assert.NotEqual(Vector3.zero, thrown);
+		Assert.Equal(thrown, GameObject.Find("/AelitaRagdoll(Clone)/Armature_001/master/spine_base").rigidbody.velocity);
+	}
+
+	[Fact]
 	public void DeathDropsARagdollAndTiltsTheViewDownUntilTheRespawn()
 	{
 		GameObject player = World.Std();

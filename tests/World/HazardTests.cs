@@ -41,6 +41,33 @@ public class WorldHazardTests : SceneTest
 	}
 
 	[Fact]
+	public void AStopAfterAnOxygenDeathCancelsTheRestartAndALaterStartDarkensAgain()
+	{
+		GameObject player = World.Std();
+		ParticleEmitter gasses = World.Emitter(player.transform, "gasses");
+		var breathing = (AudioSource)Scenes.Add(player, "breathingSound", typeof(AudioSource)).GetComponent(typeof(AudioSource));
+		var oxygen = (oxygenLevels)player.AddComponent(typeof(oxygenLevels));
+		Scenes.Wake();
+		Host.Step(0.02f);
+		var damage = World.Get<characterDamage>("Player");
+		var vignette = World.Get<Vignetting>(World.Camera);
+
+		foreach (float stopAfter in new[] { 2f, 10f })	// during the 5 s pause, then during the 20 s grace after it
+		{
+			oxygen.lowOxStart = oxygen.lowOxActive = true;
+			Host.Run(15f);
+			Assert.True(vignette.intensity > 4f);
+			Host.Run(40.1f);
+			Assert.True(damage.isDead);
+			Host.Run(stopAfter);
+			oxygen.lowOxStop = true;
+			Host.Run(30f - stopAfter);
+			Assert.False(breathing.isPlaying || gasses.emit);
+			Assert.True(vignette.intensity <= 1f);
+		}
+	}
+
+	[Fact]
 	public void EnteringARespawnPointClaimsItAfterAMomentOnlyWhileAlive()
 	{
 		World.Std();

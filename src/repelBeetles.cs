@@ -30,7 +30,7 @@ public class repelBeetles : MonoBehaviour {
 				moveDir = flatDir;
 				body.velocity = moveDir * pushPower;
 				// Turns the creature away from the player along its new velocity.
-				hit.transform.LookAt((transform.position) - body.velocity);
+				hit.transform.LookAt((hit.transform.position) + body.velocity);
 			}
 		}
 	}

@@ -46,7 +46,7 @@ public void Update () {
  if (!holdingSomething && robotArmControl.robotArmMode && availableObject != null && Input.GetButtonDown("Interact")) {
    			holdingSomething = true;
    			heldObject = availableObject.gameObject;
-   			heldObject.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+   			if (heldObject.rigidbody) heldObject.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
    			if (availableObject.gameObject.GetComponent("glowRocks")) (availableObject.gameObject.GetComponent("glowRocks") as glowRocks).floating = false;
 			parentObject (availableObject);
   			pickUpTime = Time.time; 
@@ -72,7 +72,7 @@ public void Update () {
             // A forced drop leaves the object frozen where it is, with no upward push. A glow rock
             // goes back to floating.
             if (forceDrop) { //this is for hitting the eject button - just drop whatever is there and maybe it will land back in the crater.
-            heldObject.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+            if (heldObject.rigidbody) heldObject.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
             availableObject = null;
             if (heldObject.gameObject.GetComponent("glowRocks")) (heldObject.gameObject.GetComponent("glowRocks") as glowRocks).floating = true;
             }

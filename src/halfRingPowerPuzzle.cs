@@ -77,7 +77,11 @@ public class halfRingPowerPuzzle : MonoBehaviour
 		aelitaBridgeFlyingTrigger.active = false;
 		
 		if(activateOnStart)
+		{
+			ringActivated = true;
 			StartCoroutine("ActivateRing"); //Has to wait for particles to load, leave opaque fade to mask
+			aelitaBridgeFlyingTrigger.active = true;
+		}
 				
 		
 	}

@@ -23,6 +23,7 @@ public class logEntry : MonoBehaviour
 	GameObject docMesh;
 	public string logBody;
 	string thisLogName;
+	bool collected;
 	public bool giveKey = false;
 	/// <summary>
 	/// Selects the handheld list. Any value other than 0, 1 or 2 leaves curTable unset, and the
@@ -49,8 +50,9 @@ public class logEntry : MonoBehaviour
     }
 	
     public void OnTriggerEnter (Collider other) {
-		if (other.gameObject.name== "Player"){
+		if (other.gameObject.name== "Player" && !collected){
 			//generate log book
+			collected = true;
 			StartCoroutine(AddLogEntry());	
 		}	
 	}

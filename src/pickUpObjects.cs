@@ -100,6 +100,7 @@ public class pickUpObjects : MonoBehaviour {
 					}
 					RuntimeServices.SetProperty(player.GetComponent("LPThirdPersonController"), "holdObject", false);
 					dropTime = Time.time;
+					availableObject = null;
 					holdingSomething = false;
 					// Clears the one-shot drop requests so they do not carry over to the next
 					// pickup.

@@ -43,10 +43,12 @@ public class PickupPowerTests : PickupTest
 		socket.doorButtons = Device<doorRelicPuzzle>("doorButtons").gameObject;
 		socket.ringCutsceneWaypoint = Device<cutsceneActivateRing>("ringCutscene").gameObject;
 		GameObject rock = Rock();
+		Object.Destroy(rock.rigidbody);	// a rock with no rigidbody is gripped and dropped as it is
 		Host.Run(2.1f);	// the rock starts floating within 2 s, and the gripper offers nothing in its first 0.5 s
 		ArmReach(rock.collider);
 		arm.gameObject.SendMessage("OnTriggerStay", rock.collider);
 		Press("Interact");
+		Assert.False(rock.GetComponent<glowRocks>().floating);
 
 		ArmReach(hole);
 		Assert.True(rock.transform.position == arm.transform.position);
@@ -61,6 +63,8 @@ public class PickupPowerTests : PickupTest
 		Assert.Contains("ambidextrous", SteamworksInterface.Unlocked);
 		Host.Step(0.02f);
 		Assert.Null(socket.GetComponent<monolithPowerUp>());
+		Host.Run(0.5f);
+		Assert.True(rock.GetComponent<glowRocks>().floating && !arm.forceDrop);
 	}
 
 	[Fact]

@@ -97,9 +97,10 @@ public class PickupRingTests : PickupTest
 	}
 
 	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void HalfRingFloatsFreesThePiecesAndTheMovedBlockPowersTheBridge(bool diabol)
+	[InlineData(false, false)]
+	[InlineData(true, true)]
+	[InlineData(false, true)]
+	public void HalfRingFloatsFreesThePiecesAndTheMovedBlockPowersTheBridge(bool diabol, bool onStart)
 	{
 		GameObject ring = Obj("halfRing", null, typeof(AudioSource), typeof(ParticleSystem));
 		ring.transform.position = new Vector3(0, 5, 0);
@@ -146,10 +147,10 @@ public class PickupRingTests : PickupTest
 		piece.isKinematic = true;
 		piece.collider.enabled = false;
 		puzzle.ringPuzzlePieces = pieces.transform;
-		puzzle.activateOnStart = diabol;
+		puzzle.activateOnStart = onStart;
 		Host.Step(0.02f);
 
-		if (!diabol)
+		if (!onStart)
 		{
 			ArmPlayer();
 			foreach (ringPowerPuzzleButton button in b) Hit(button);
@@ -160,6 +161,7 @@ public class PickupRingTests : PickupTest
 		Assert.InRange(ring.transform.position.y, 5.5f, 6f);
 		Assert.Equal(ring.transform.position.y, mirror.position.y, 3);
 		Assert.True(ring.transform.Find("ringLoopSound").audio.isPlaying);
+		if (!diabol) Assert.True(((GameObject)puzzle.aelitaBridgeFlyingTrigger).active);
 		Assert.True(mover.enabled == false && piece.isKinematic);
 		Host.Run(4f);
 		Assert.True(mover.enabled && puzzleLight.enabled);

@@ -1,4 +1,4 @@
-// Cutscenes with Aelita: Diabol is coming (J45), do not follow (J46), she can't breathe (J49), top of the inferno (J50).
+// Cutscenes with Aelita: Diabol is coming, do not follow, she can't breathe, top of the inferno.
 using UnityEngine;
 using Xunit;
 

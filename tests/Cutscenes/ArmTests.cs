@@ -1,4 +1,4 @@
-// Cutscenes of the robot arm and the ring: the arm acquired (J47), the ring powers up once arm mode is off (J48).
+// Cutscenes of the robot arm and the ring: the arm acquired, the ring powers up once arm mode is off.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The level intro fly-in of cliffs, crater and deadForest (J40), in the levels the start program builds.
+// The level intro fly-in of cliffs, crater and deadForest, in the levels the start program builds.
 using UnityEngine;
 using Xunit;
 

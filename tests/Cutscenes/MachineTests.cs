@@ -1,4 +1,4 @@
-// Machines worked by the player: the crane switch (J42), the relic door puzzle (J43), the robot arm's proximity lock and reach (J44).
+// Machines worked by the player: the crane switch, the relic door puzzle, the robot arm's proximity lock and reach.
 using UnityEngine;
 using Xunit;
 

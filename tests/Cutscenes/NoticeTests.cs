@@ -1,4 +1,4 @@
-// HUD texts: the build notice and the PDA close button (J37), the subtitled voice zone (J38).
+// HUD texts: the build notice and the PDA close button, the subtitled voice zone.
 using UnityEngine;
 using Xunit;
 

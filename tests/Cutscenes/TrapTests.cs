@@ -1,4 +1,4 @@
-// Traps: the bomb that a target arms (J39), the cliff rockslide and the abyss crumble that the player walks into (J41).
+// Traps: the bomb that a target arms, the cliff rockslide and the abyss crumble that the player walks into.
 using System.Reflection;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The menu scene itself: boot with saved prefs and progress (J1), quit and persist (J5), options and language (J6).
+// The menu scene itself: boot with saved prefs and progress, quit and persist, options and language.
 using UnityEngine;
 using UnityScript.Lang;
 using Xunit;

@@ -1,4 +1,4 @@
-// Starting play from the menu: new game (J2), the chapter list and chapter select (J3), resume from the save (J4).
+// Starting play from the menu: new game, the chapter list and chapter select, resume from the save.
 using UnityEngine;
 using UnityScript.Lang;
 using Xunit;

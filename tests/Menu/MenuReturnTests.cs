@@ -1,4 +1,4 @@
-// Leaving play: the pause menu's lastCheckpoint respawns the player (J7); the startOver scene brings the main menu back (J8).
+// Leaving play: the pause menu's lastCheckpoint respawns the player; the startOver scene brings the main menu back.
 using System.IO;
 using UnityEngine;
 using Xunit;

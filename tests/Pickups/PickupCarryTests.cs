@@ -1,4 +1,4 @@
-// J12-J14: picking up and throwing by hand, gripping with the robot arm, pushing bodies and jamming the fan.
+// Picking up and throwing by hand, gripping with the robot arm, pushing bodies and jamming the fan.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J10, J11: the level start scripts' fly-in and hand-back, and the landing site's opening cutscene.
+// The level start scripts' fly-in and hand-back, and the landing site's opening cutscene.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J9: picking up a PDA document, log or science note adds it to the handheld and to logTracker.
+// Picking up a PDA document, log or science note adds it to the handheld and to logTracker.
 using UnityEngine;
 using UnityScript.Lang;
 using Xunit;

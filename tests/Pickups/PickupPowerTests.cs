@@ -1,4 +1,4 @@
-// J15, J19, J20: the monolith socket and the rock slide it arms, the lift and its reset, doors and the underground power switch.
+// The monolith socket and the rock slide it arms, the lift and its reset, doors and the underground power switch.
 using UnityEngine;
 using Xunit;
 

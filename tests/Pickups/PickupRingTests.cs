@@ -1,4 +1,4 @@
-// J16-J18: the ring power puzzle, the half-ring puzzles with their mover block, and the floating ring blasts.
+// The ring power puzzle, the half-ring puzzles with their mover block, and the floating ring blasts.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The cutscenes with Aelita: human bait (J51), saved from the vines (J55), Aelita escapes (J56).
+// The cutscenes with Aelita: human bait, saved from the vines, Aelita escapes.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The scripted discoveries: root girl (J52), skeleton and crew member (J53), discover skeleton (J54), strange discovery (J57).
+// The scripted discoveries: root girl, skeleton and crew member, discover skeleton, strange discovery.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The end of the game: the closing dialogue (J61) and the end credits with achievements and the return to the start (J62).
+// The end of the game: the closing dialogue and the end credits with achievements and the return to the start.
 using UnityEngine;
 using Xunit;
 

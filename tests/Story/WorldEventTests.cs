@@ -1,4 +1,4 @@
-// Events in the world: floating islands break up and reposition (J58), the floating bed hides (J59), the fall into the abyss (J60).
+// Events in the world: floating islands break up and reposition, the floating bed hides, the fall into the abyss.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Atmosphere and screen messages: lighting zones (J34), decorative motion (J35), alerts and chapter banners (J36).
+// Atmosphere and screen messages: lighting zones, decorative motion, alerts and chapter banners.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The third-person camera rig: distance, zoom and collision (J30), orbit and follow (J31), death tilt and respawn (J32).
+// The third-person camera rig: distance, zoom and collision, orbit and follow, death tilt and respawn.
 using UnityEngine;
 using Xunit;
 

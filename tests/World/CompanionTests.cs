@@ -1,4 +1,4 @@
-// The companion Aelita (J29): she walks the waypoints, stops at the last, faces the player and waves them off.
+// The companion Aelita: she walks the waypoints, stops at the last, faces the player and waves them off.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Level events: the light flash (J23), one-shot environment events (J26), minerals (J27) and the arm grant (J28).
+// Level events: the light flash, one-shot environment events, minerals and the arm grant.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Hazards and respawning: low oxygen (J24) and respawn-point tracking (J25).
+// Hazards and respawning: low oxygen and respawn-point tracking.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// In-level transitions (J21: underground, teleport, portal) and the terra-incognita cutscene (J22).
+// In-level transitions (underground, teleport, portal) and the terra-incognita cutscene.
 using UnityEngine;
 using Xunit;
 

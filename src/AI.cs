@@ -91,11 +91,11 @@ public class AI : MonoBehaviour
 
 	public AI()
 	{
-		this.runSpeed = (float)7;
-		this.jogSpeed = (float)4.5;
-		this.flySpeed = (float)15;
-		this.rotationSpeed = (float)5;
-		this.pickNextWaypointDistance = Convert.ToSingle(5);
+		this.runSpeed = 7f;
+		this.jogSpeed = 4.5f;
+		this.flySpeed = 15f;
+		this.rotationSpeed = 5f;
+		this.pickNextWaypointDistance = 5f;
 		this.minimumWalkSpeed = 0.5f;
 		this.minimumRunSpeed = 1.5f;
 		this.lastShot = -10f;
@@ -109,37 +109,37 @@ public class AI : MonoBehaviour
 	{
 		this.mcCamera = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
 		// The player is looked up only when no target was assigned in the inspector.
-		if (this.target == null && (bool)GameObject.FindWithTag("Player"))
+		if (this.target == null && GameObject.FindWithTag("Player"))
 		{
 			this.target = GameObject.FindWithTag("Player").transform;
 		}
-		((Component)this).animation.wrapMode = WrapMode.Loop;
-		((Component)this).animation["WalkCycle1"].speed = (float)2;
-		((Component)this).animation["AelitaJogCycle"].speed = (float)3;
-		((Component)this).animation["AelitaRunCycle"].speed = (float)2;
-		((Component)this).animation["Standing"].speed = 0.5f;
-		((Component)this).animation["AelitaWait"].speed = (float)2;
-		((Component)this).animation["AelitaWait"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["AelitaCome"].speed = (float)2;
-		((Component)this).animation["AelitaCome"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["AelitaComeSlowly"].speed = (float)2;
-		((Component)this).animation["AelitaStopFollowing1"].speed = 1.2f;
-		((Component)this).animation["AelitaTightrope"].speed = (float)2;
-		((Component)this).animation["AelitaKneel1"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["AelitaKneeling1Loop"].speed = 0.75f;
-		((Component)this).animation["AelitaKneeling1Loop"].wrapMode = WrapMode.Loop;
-		if ((bool)this.startAnimation)
+		this.animation.wrapMode = WrapMode.Loop;
+		this.animation["WalkCycle1"].speed = 2f;
+		this.animation["AelitaJogCycle"].speed = 3f;
+		this.animation["AelitaRunCycle"].speed = 2f;
+		this.animation["Standing"].speed = 0.5f;
+		this.animation["AelitaWait"].speed = 2f;
+		this.animation["AelitaWait"].wrapMode = WrapMode.Loop;
+		this.animation["AelitaCome"].speed = 2f;
+		this.animation["AelitaCome"].wrapMode = WrapMode.ClampForever;
+		this.animation["AelitaComeSlowly"].speed = 2f;
+		this.animation["AelitaStopFollowing1"].speed = 1.2f;
+		this.animation["AelitaTightrope"].speed = 2f;
+		this.animation["AelitaKneel1"].wrapMode = WrapMode.ClampForever;
+		this.animation["AelitaKneeling1Loop"].speed = 0.75f;
+		this.animation["AelitaKneeling1Loop"].wrapMode = WrapMode.Loop;
+		if (this.startAnimation)
 		{
-			((Component)this).animation.CrossFade(this.startAnimation.name);
+			this.animation.CrossFade(this.startAnimation.name);
 		}
 		else
 		{
-			((Component)this).animation.CrossFade("Standing");
+			this.animation.CrossFade("Standing");
 		}
-		AI.curWayPoint = AutoWayPoint.FindClosest(((Component)this).transform.position);
+		AI.curWayPoint = AutoWayPoint.FindClosest(this.transform.position);
 		if (this.heavyBreathing)
 		{
-			((Component)((Component)this).transform.Find("breathingSound")).audio.Play();
+			this.transform.Find("breathingSound").audio.Play();
 		}
 	}
 
@@ -155,7 +155,7 @@ public class AI : MonoBehaviour
 		// SimpleMove with zero still applies gravity, so a stopped character stays grounded.
 		if (this.stopped)
 		{
-			((CharacterController)((Component)this).GetComponent(typeof(CharacterController))).SimpleMove(Vector3.zero);
+			((CharacterController)this.GetComponent(typeof(CharacterController))).SimpleMove(Vector3.zero);
 			if (this.lookAtPlayer)
 			{
 				this.RotateTowards(this.target.position);
@@ -163,16 +163,16 @@ public class AI : MonoBehaviour
 		}
 		if (this.crouching)
 		{
-			((Component)this).animation.CrossFade("AelitaCrouching");
+			this.animation.CrossFade("AelitaCrouching");
 		}
 		if (this.standPlain)
 		{
-			((Component)this).animation.CrossFade("Standing");
+			this.animation.CrossFade("Standing");
 			this.standPlain = false;
 		}
 		if (this.kneelDown)
 		{
-			((Component)this).animation.CrossFade("AelitaKneel1");
+			this.animation.CrossFade("AelitaKneel1");
 			this.kneelDown = false;
 			// AelitaKneel1 is ClampForever and holds its last pose; after 4 s the kneeling loop
 			// takes over.
@@ -188,11 +188,11 @@ public class AI : MonoBehaviour
 	{
 		// Zeroing speed halts MoveTowards without setting stopped, so a running Walk or Run loop
 		// keeps going in place.
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaStopFollowing1");
-		if ((bool)this.dontFollowSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaStopFollowing1");
+		if (this.dontFollowSound)
 		{
-			AudioSource.PlayClipAtPoint(this.dontFollowSound, ((Component)this).transform.position, 0.75f);
+			AudioSource.PlayClipAtPoint(this.dontFollowSound, this.transform.position, 0.75f);
 		}
 		yield return new WaitForSeconds(RuntimeServices.UnboxSingle(seconds));
 		// Only "Run" triggers a follow-up; any other value just ends after the wait.
@@ -204,11 +204,11 @@ public class AI : MonoBehaviour
 
 	public virtual IEnumerator TellPlayerWait(object seconds)
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaWait");
-		if ((bool)this.waitSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaWait");
+		if (this.waitSound)
 		{
-			AudioSource.PlayClipAtPoint(this.waitSound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.waitSound, this.transform.position, 1f);
 		}
 		yield return new WaitForSeconds(RuntimeServices.UnboxSingle(seconds));
 		this.TellPlayerComeBrief();
@@ -216,11 +216,11 @@ public class AI : MonoBehaviour
 
 	public virtual IEnumerator TellPlayerWaitBrief(object seconds, object nextAction)
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaWait");
-		if ((bool)this.waitBriefSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaWait");
+		if (this.waitBriefSound)
 		{
-			AudioSource.PlayClipAtPoint(this.waitBriefSound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.waitBriefSound, this.transform.position, 1f);
 		}
 		yield return new WaitForSeconds(RuntimeServices.UnboxSingle(seconds));
 		// Only these two action names are handled; others do nothing after the wait.
@@ -236,79 +236,79 @@ public class AI : MonoBehaviour
 
 	public virtual void TellPlayerCome()
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaCome");
-		if ((bool)this.comeQuicklySound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaCome");
+		if (this.comeQuicklySound)
 		{
-			AudioSource.PlayClipAtPoint(this.comeQuicklySound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.comeQuicklySound, this.transform.position, 1f);
 		}
 	}
 
 	public virtual void TellPlayerComeBrief()
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaCome");
-		if ((bool)this.comeQuicklyBriefSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaCome");
+		if (this.comeQuicklyBriefSound)
 		{
-			AudioSource.PlayClipAtPoint(this.comeQuicklyBriefSound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.comeQuicklyBriefSound, this.transform.position, 1f);
 		}
 	}
 
 	public virtual void TellPlayerComeSlowly()
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaComeSlowly");
-		if ((bool)this.comeSlowlySound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaComeSlowly");
+		if (this.comeSlowlySound)
 		{
-			AudioSource.PlayClipAtPoint(this.comeSlowlySound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.comeSlowlySound, this.transform.position, 1f);
 		}
 	}
 
 	public virtual void TellPlayerGoRight()
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaGoRight");
-		if ((bool)this.goRightSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaGoRight");
+		if (this.goRightSound)
 		{
-			AudioSource.PlayClipAtPoint(this.goRightSound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.goRightSound, this.transform.position, 1f);
 		}
 	}
 
 	public virtual void TellPlayerGoLeft()
 	{
-		this.speed = (float)0;
-		((Component)this).animation.CrossFade("AelitaGoLeft");
-		if ((bool)this.goLeftSound)
+		this.speed = 0f;
+		this.animation.CrossFade("AelitaGoLeft");
+		if (this.goLeftSound)
 		{
-			AudioSource.PlayClipAtPoint(this.goLeftSound, ((Component)this).transform.position, (float)1);
+			AudioSource.PlayClipAtPoint(this.goLeftSound, this.transform.position, 1f);
 		}
 	}
 
 	public virtual void Stand()
 	{
-		this.speed = (float)0;
+		this.speed = 0f;
 		this.stopped = true;
 		Debug.Log("stopped flying");
 		this.isFlying = false;
-		((Behaviour)((Component)((Component)this).transform.Find("flyingLight")).light).enabled = false;
-		((Component)((Component)this).transform.Find("flyingLight")).audio.Stop();
-		Transform flyingParticles = ((Component)this).transform.Find("flyingParticles");
-		ParticleEmitter emitter = ((Component)flyingParticles).GetComponent("ParticleEmitter") as ParticleEmitter;
+		this.transform.Find("flyingLight").light.enabled = false;
+		this.transform.Find("flyingLight").audio.Stop();
+		Transform flyingParticles = this.transform.Find("flyingParticles");
+		ParticleEmitter emitter = flyingParticles.GetComponent("ParticleEmitter") as ParticleEmitter;
 		emitter.emit = false;
 		if (!this.crouching)
 		{
 			if (!this.standPlain)
 			{
-				((Component)this).animation.CrossFade("AelitaStandingReady");
+				this.animation.CrossFade("AelitaStandingReady");
 			}
 			else
 			{
-				((Component)this).animation.CrossFade("Standing");
+				this.animation.CrossFade("Standing");
 			}
 		}
 		else
 		{
-			((Component)this).animation.CrossFade("AelitaCrouching");
+			this.animation.CrossFade("AelitaCrouching");
 		}
 	}
 
@@ -330,32 +330,32 @@ public class AI : MonoBehaviour
 		// Tightrope only changes the animation; speed still follows the jog and fly flags.
 		if (this.tightroping)
 		{
-			((Component)this).animation.CrossFade("AelitaTightrope");
+			this.animation.CrossFade("AelitaTightrope");
 		}
 		else if (!this.isJogging && !this.isFlying)
 		{
-			((Component)this).animation.CrossFade("WalkCycle1");
+			this.animation.CrossFade("WalkCycle1");
 		}
 		else if (!this.isFlying)
 		{
-			((Component)this).animation.CrossFade("AelitaJogCycle");
+			this.animation.CrossFade("AelitaJogCycle");
 		}
 		else
 		{
-			((Component)this).animation.CrossFade("AelitaFlying");
+			this.animation.CrossFade("AelitaFlying");
 		}
 		// Runs only while stopped is false; the caller must clear stopped first, and Stand() ends
 		// the loop.
 		while (!this.stopped)
 		{
-			this.waypointPosition = ((Component)AI.curWayPoint).transform.position;
-			if (Vector3.Distance(this.waypointPosition, ((Component)this).transform.position) < this.pickNextWaypointDistance)
+			this.waypointPosition = AI.curWayPoint.transform.position;
+			if (Vector3.Distance(this.waypointPosition, this.transform.position) < this.pickNextWaypointDistance)
 			{
-				AutoWayPoint wayPoint = (AutoWayPoint)((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint");
+				AutoWayPoint wayPoint = (AutoWayPoint)AI.curWayPoint.gameObject.GetComponent("AutoWayPoint");
 				wayPoint.visited = true;
-				bool stopHere = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint"), "stopHere"));
-				bool standPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint"), "standPose"));
-				bool kneelPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint"), "kneelPose"));
+				bool stopHere = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(AI.curWayPoint.gameObject.GetComponent("AutoWayPoint"), "stopHere"));
+				bool standPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(AI.curWayPoint.gameObject.GetComponent("AutoWayPoint"), "standPose"));
+				bool kneelPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(AI.curWayPoint.gameObject.GetComponent("AutoWayPoint"), "kneelPose"));
 				if (stopHere)
 				{
 					if (standPose)
@@ -386,7 +386,7 @@ public class AI : MonoBehaviour
 				// 6 s.
 				if (!this.isJogging && Time.time > this.lastLightSpawn + 3 || this.isJogging)
 				{
-					Transform trackLight = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)this.trackAutoLight, ((Component)this).transform.position + new Vector3((float)0, 1.5f, (float)0), ((Component)this).transform.rotation);
+					Transform trackLight = (Transform)UnityEngine.Object.Instantiate(this.trackAutoLight, this.transform.position + new Vector3(0f, 1.5f, 0f), this.transform.rotation);
 					this.lastLightSpawn = Time.time;
 				}
 			}
@@ -397,16 +397,16 @@ public class AI : MonoBehaviour
 	public virtual IEnumerator Run()
 	{
 		this.speed = this.runSpeed;
-		((Component)this).animation.CrossFade("AelitaRunCycle");
+		this.animation.CrossFade("AelitaRunCycle");
 		while (!this.stopped)
 		{
-			this.waypointPosition = ((Component)AI.curWayPoint).transform.position;
-			if (Vector3.Distance(this.waypointPosition, ((Component)this).transform.position) < this.pickNextWaypointDistance)
+			this.waypointPosition = AI.curWayPoint.transform.position;
+			if (Vector3.Distance(this.waypointPosition, this.transform.position) < this.pickNextWaypointDistance)
 			{
-				AutoWayPoint wayPoint = (AutoWayPoint)((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint");
+				AutoWayPoint wayPoint = (AutoWayPoint)AI.curWayPoint.gameObject.GetComponent("AutoWayPoint");
 				wayPoint.visited = true;
-				bool stopHere = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint"), "stopHere"));
-				bool standPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)AI.curWayPoint).gameObject.GetComponent("AutoWayPoint"), "standPose"));
+				bool stopHere = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(AI.curWayPoint.gameObject.GetComponent("AutoWayPoint"), "stopHere"));
+				bool standPose = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(AI.curWayPoint.gameObject.GetComponent("AutoWayPoint"), "standPose"));
 				// Run ignores kneelPose; only Walk handles it.
 				if (stopHere)
 				{
@@ -428,37 +428,37 @@ public class AI : MonoBehaviour
 
 	public virtual void RotateTowards(Vector3 position)
 	{
-		Vector3 direction = position - ((Component)this).transform.position;
-		direction.y = (float)0;
+		Vector3 direction = position - this.transform.position;
+		direction.y = 0f;
 		// Below 0.1 units there is no usable direction for LookRotation, so rotation is left as
 		// is.
 		if (!(direction.magnitude < 0.1f))
 		{
-			((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, Quaternion.LookRotation(direction), (float)this.rotationSpeed * Time.deltaTime);
-			((Component)this).transform.eulerAngles = new Vector3((float)0, ((Component)this).transform.eulerAngles.y, (float)0);
+			this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(direction), this.rotationSpeed * Time.deltaTime);
+			this.transform.eulerAngles = new Vector3(0f, this.transform.eulerAngles.y, 0f);
 		}
 	}
 
 	public virtual void MoveTowards(Vector3 position)
 	{
-		Vector3 direction = position - ((Component)this).transform.position;
-		direction.y = (float)0;
+		Vector3 direction = position - this.transform.position;
+		direction.y = 0f;
 		// Inside 0.5 horizontal units the character stops short, so pickNextWaypointDistance must
 		// stay above 0.5 or it halts before a waypoint ever counts as reached.
 		if (direction.magnitude < 0.5f)
 		{
-			this.SetSpeed((float)0);
+			this.SetSpeed(0f);
 			return;
 		}
-		((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, Quaternion.LookRotation(direction), (float)this.rotationSpeed * Time.deltaTime);
-		((Component)this).transform.eulerAngles = new Vector3((float)0, ((Component)this).transform.eulerAngles.y, (float)0);
-		Vector3 forward = ((Component)this).transform.TransformDirection(Vector3.forward);
+		this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(direction), this.rotationSpeed * Time.deltaTime);
+		this.transform.eulerAngles = new Vector3(0f, this.transform.eulerAngles.y, 0f);
+		Vector3 forward = this.transform.TransformDirection(Vector3.forward);
 		// Movement scales with how well the character faces the target: 60° off gives 0.5, so
 		// jogSpeed 4.5 becomes 2.25, and facing away gives 0, so it turns in place first.
 		float speedModifier = Vector3.Dot(forward, direction.normalized);
 		speedModifier = Mathf.Clamp01(speedModifier);
 		direction = forward * this.speed * speedModifier;
-		((CharacterController)((Component)this).GetComponent(typeof(CharacterController))).SimpleMove(direction);
+		((CharacterController)this.GetComponent(typeof(CharacterController))).SimpleMove(direction);
 		this.SetSpeed(this.speed * speedModifier);
 	}
 
@@ -466,7 +466,7 @@ public class AI : MonoBehaviour
 	{
 		// Fallback when no connected waypoint qualifies: the waypoint closest to the character,
 		// which may be visited or the current one.
-		AutoWayPoint autoWayPoint = AutoWayPoint.FindClosest(((Component)this).transform.position);
+		AutoWayPoint best = AutoWayPoint.FindClosest(this.transform.position);
 		float bestDistance = 100000f;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(currentWaypoint.connected);
 		while (enumerator.MoveNext())
@@ -477,21 +477,21 @@ public class AI : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(AutoWayPoint));
 			}
 			AutoWayPoint candidate = (AutoWayPoint)current;
-			float distance = Vector3.Distance(((Component)candidate).transform.position, ((Component)this).transform.position);
+			float distance = Vector3.Distance(candidate.transform.position, this.transform.position);
 			// Picks the unvisited neighbour nearest the character, not nearest the current
 			// waypoint; candidates 100000 or more away are never chosen.
 			if (!(distance >= bestDistance) && !(candidate == currentWaypoint) && !candidate.visited)
 			{
 				bestDistance = distance;
-				autoWayPoint = candidate;
+				best = candidate;
 			}
 		}
-		return autoWayPoint;
+		return best;
 	}
 
 	public virtual IEnumerator LoopKneeling()
 	{
 		yield return new WaitForSeconds(4);
-		((Component)this).animation.CrossFade("AelitaKneeling1Loop");
+		this.animation.CrossFade("AelitaKneeling1Loop");
 	}
 }

@@ -54,8 +54,4 @@ public class AdjustLighting : MonoBehaviour {
 			dimLights = false;
 		}		
 	}
-
-	public void Main () {
-
-	}
 }

@@ -69,8 +69,4 @@ public class checkPoint : MonoBehaviour {
 			adjustEnvironment.transform.position = player.transform.position;	
 		}
 	}
-
-	public void Main () {
-
-	}
 }

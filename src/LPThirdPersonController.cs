@@ -236,8 +236,4 @@ public class LPThirdPersonController : MonoBehaviour {
 		}
 		curSpeed = moveSpeed;
 	}
-
-	public virtual void Main () {
-	
-	}
 }

@@ -45,18 +45,18 @@ public class MCScroll : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        if ((bool) this.playerDied)
+        if (this.playerDied)
         {
           this.targetMesh = GameObject.Find(this.ragdollBodyMesh.name);
           this.deathZoom = true;
           // bufferDistance still holds the previous frame's nearest hit here. The death distance
           // is the smaller of that and preferredDistance, but at least 5.
           this.setDistance = bufferDistance >= this.mc.preferredDistance ? this.mc.preferredDistance : this.bufferDistance;
-          if ((double) this.setDistance < 5.0)
+          if (this.setDistance < 5f)
             this.setDistance = 5f;
           this.playerDied = false;
         }
-        if ((bool) this.playerRespawned)
+        if (this.playerRespawned)
         {
           this.targetMesh = GameObject.Find("/Player/AstronautMesh");
           this.deathZoom = false;
@@ -68,15 +68,15 @@ public class MCScroll : MonoBehaviour
         {
           // Scrolling in stops once the distance drops below LimitInner + 3. With Speed 0.5 and
           // LimitInner 0, 3.0 goes to 2.5 and no further.
-          if ((double) Input.GetAxis("Mouse ScrollWheel") > 0.0 && (double) this.mc.preferredDistance >= (double) this.LimitInner + (double) this.LimitInnerScroll)
+          if (Input.GetAxis("Mouse ScrollWheel") > 0f && this.mc.preferredDistance >= (double) this.LimitInner + (double) this.LimitInnerScroll)
           {
             this.mc.preferredDistance -= this.Speed;
           }
           else
           {
-            if ((double) Input.GetAxis("Mouse ScrollWheel") < 0.0)
+            if (Input.GetAxis("Mouse ScrollWheel") < 0f)
             {
-              if ((double) this.mc.preferredDistance < (double) this.LimitOuter)
+              if (this.mc.preferredDistance < this.LimitOuter)
               {
                 this.mc.preferredDistance += this.Speed;
               }
@@ -84,7 +84,7 @@ public class MCScroll : MonoBehaviour
           }
           // Zoom cycles 3 → 2 → 1 → 3. With LimitInner 0 and LimitOuter 15 this gives 7.5, then 3,
           // then 15.
-          if ((bool) Input.GetButtonDown("Zoom"))
+          if (Input.GetButtonDown("Zoom"))
           {
             if (this.zoomPoint == 3)
             {
@@ -105,7 +105,7 @@ public class MCScroll : MonoBehaviour
               }
             }
           }
-          if ((double) this.mc.preferredDistance < (double) this.LimitInner)
+          if (this.mc.preferredDistance < this.LimitInner)
             this.mc.preferredDistance = this.LimitInner;
         }
         else
@@ -115,7 +115,7 @@ public class MCScroll : MonoBehaviour
           if (this.deathZoom)
             this.mc.preferredDistance += 0.05f;
         }
-        bool flag = false;
+        bool anyHit = false;
         float distance = 0.0f;
         Vector3 direction = new Vector3();
         RaycastHit hitInfo = new RaycastHit();
@@ -127,64 +127,63 @@ public class MCScroll : MonoBehaviour
             distance = Vector3.Distance(this.mc.rotationObject.transform.position, this.mc.cameraColliders[index].transform.position);
             direction = this.mc.cameraColliders[index].transform.position - this.mc.rotationObject.transform.position;
             Debug.DrawRay(this.mc.rotationObject.transform.position, direction, Color.red);
-            if (Physics.Raycast(this.mc.rotationObject.transform.position, direction, out hitInfo, this.LimitOuter, (int)this.mc.collisionLayerMask))
+            if (Physics.Raycast(this.mc.rotationObject.transform.position, direction, out hitInfo, this.LimitOuter, this.mc.collisionLayerMask))
             {
-                if ((double) this.bufferDistance > (double) hitInfo.distance)
+                if (this.bufferDistance > hitInfo.distance)
                     this.bufferDistance = hitInfo.distance;
-                flag = true;
+                anyHit = true;
             }
         }
         // A hit only matters if it is nearer than the wanted distance. Each such frame restarts
         // the slow-return timer.
-        if (flag && ((double) this.bufferDistance < (double) this.mc.preferredDistance))
+        if (anyHit && this.bufferDistance < this.mc.preferredDistance)
         {
             this.setDistance = this.bufferDistance;
             this.lastScroll = Time.time;
         }
         else
             this.setDistance = this.mc.preferredDistance;
-        if ((double) this.setDistance < (double) this.LimitInner)
+        if (this.setDistance < this.LimitInner)
             this.setDistance = this.LimitInner;
         // FPS mode overrides every limit above, including LimitInner.
-        if ((bool) this.activateFPS)
+        if (this.activateFPS)
             this.setDistance = this.toggleDistance.FPSDistance;
         // Local z is negative, so this branch means the camera is closer than the target. It eases
         // outward, while pulling in (else branch) snaps at once so walls are never crossed.
-        if ((double) this.mc.scroller.transform.localPosition.z > (double) this.setDistance * -1.0)
+        if (this.mc.scroller.transform.localPosition.z > this.setDistance * -1f)
         {
             // Until scrollResetDelay seconds pass after the last wall hit, the outward ease runs
             // at 0.2 instead of 4, which is 20 times slower.
-            if ((double) Time.time > (double) this.lastScroll + (double) this.scrollResetDelay)
+            if (Time.time > (double) this.lastScroll + (double) this.scrollResetDelay)
             {
-                float num = Mathf.Lerp(Mathf.Abs(this.mc.scroller.transform.localPosition.z), this.setDistance, 4f * Time.deltaTime) * -1f;
+                float z = Mathf.Lerp(Mathf.Abs(this.mc.scroller.transform.localPosition.z), this.setDistance, 4f * Time.deltaTime) * -1f;
                 var pos = this.mc.scroller.transform.localPosition;
-                pos.z = num;
+                pos.z = z;
                 this.mc.scroller.transform.localPosition = pos;
             }
             else
             {
-                float num = Mathf.Lerp(Mathf.Abs(this.mc.scroller.transform.localPosition.z), this.setDistance, 0.2f * Time.deltaTime) * -1f;
+                float z = Mathf.Lerp(Mathf.Abs(this.mc.scroller.transform.localPosition.z), this.setDistance, 0.2f * Time.deltaTime) * -1f;
                 var pos = this.mc.scroller.transform.localPosition;
-                pos.z = num;
+                pos.z = z;
                 this.mc.scroller.transform.localPosition = pos;
             }
         }
         else
         {
-            float num = this.setDistance * -1f;
             var pos = this.mc.scroller.transform.localPosition;
-            pos.z = num;
+            pos.z = this.setDistance * -1f;
             this.mc.scroller.transform.localPosition = pos;
         }
         // The mesh is hidden while the camera is nearer than MeshHideDistance, for example z above
         // -0.5.
-        if (!(bool) this.playerDied && (double) this.mc.scroller.transform.localPosition.z > (double) this.MeshHideDistance * -1.0)
+        if (!this.playerDied && this.mc.scroller.transform.localPosition.z > this.MeshHideDistance * -1f)
         {
             this.targetMesh.active = false;
         }
         else
         {
-            if (!(bool) this.playerDied)
+            if (!this.playerDied)
                 this.targetMesh.active = true;
         }
     }

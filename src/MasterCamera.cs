@@ -132,15 +132,10 @@ public class MasterCamera : MonoBehaviour
         this.vjRotation = this.rotationObject.transform.eulerAngles.x;
         this.hjRotation = this.rotationObject.transform.eulerAngles.y;
         // Start the pitch centred between the vertical limits. With -60 and 60 this gives 0.
-        double num = ((double)this.mouseVertical.minimum + (double)this.mouseVertical.maximum) / 2.0;
         var rot = this.rotationObject.transform.localEulerAngles;
-        rot.x = (float)num;
+        rot.x = (this.mouseVertical.minimum + this.mouseVertical.maximum) / 2f;
         this.rotationObject.transform.localEulerAngles = rot;
         this.origLocationPoint = this.locationAdjustment.transform.localPosition;
-    }
-
-    static MasterCamera()
-    {
     }
 
     // Use this for initialization
@@ -176,28 +171,26 @@ public class MasterCamera : MonoBehaviour
     {
         if (this.playerIsDead)
             return;
-        if ((double) Input.GetAxis("Right Horizontal") != 0.0 || (double) Input.GetAxis("Mouse X") != 0.0)
+        if (Input.GetAxis("Right Horizontal") != 0f || Input.GetAxis("Mouse X") != 0f)
         {
             this.hRotation += Input.GetAxis("Right Horizontal") * this.mouseHorizontal.sensitivity;
             this.hRotation += Input.GetAxis("Mouse X") * this.mouseHorizontal.sensitivity;
             this.hRotation = this.AngleClamp(this.hRotation, this.mouseHorizontal.minimum, this.mouseHorizontal.maximum);
-            float num = this.hRotation;
             var rot = this.rotationObject.transform.localEulerAngles;
-            rot.y = num;
+            rot.y = this.hRotation;
             this.rotationObject.transform.localEulerAngles = rot;
         }
         else
         {
             // Auto-centring needs speed above 0.3 and the preference on. It turns by Horizontal ×
             // smooth.Rotation degrees per call, not scaled by frame time.
-            if ((double) LPThirdPersonController.curSpeed <= 0.300000011920929 || !userPrefs.camAutoCenter)
+            if (LPThirdPersonController.curSpeed <= 0.3f || !userPrefs.camAutoCenter)
                 return;
             this.h = Input.GetAxis("Horizontal");
             this.rotationObject.transform.Rotate(0, this.h * this.smooth.Rotation, this.rotationObject.transform.localEulerAngles.x);
             // Roll is restored to the stored value after Rotate.
-            int num = this.localRotationZ;
             var rot = this.rotationObject.transform.localEulerAngles;
-            rot.z = num;
+            rot.z = this.localRotationZ;
             this.rotationObject.transform.localEulerAngles = rot;
             // Sync the yaw total so the next mouse or stick input continues from the auto-centred
             // heading.
@@ -221,26 +214,24 @@ public class MasterCamera : MonoBehaviour
             this.vRotation = this.AngleClamp(this.vRotation, this.mouseVertical.minimum, this.mouseVertical.maximum);
             // Mouse and stick pitch are kept apart. When one changes, the other is zeroed, so the
             // sum in the else branch reflects only the device in use.
-            if ((double) this.vjRotation != (double) this.prevJoy)
+            if (this.vjRotation != this.prevJoy)
                 this.vRotation = 0f;
-            if ((double) this.vRotation != (double) this.prevMouse)
+            if (this.vRotation != this.prevMouse)
                 this.vjRotation = 0f;
             this.prevJoy = this.vjRotation;
             this.prevMouse = this.vRotation;
-            if ((bool) this.inCorner && !(bool) this.playerIsDead)
+            if (this.inCorner && !this.playerIsDead)
             {
                 // In a corner the pitch is forced to 45 degrees and the accumulated input is
                 // ignored.
-                int num = 45;
                 var rot = this.rotationObject.transform.localEulerAngles;
-                rot.x = num;
+                rot.x = 45f;
                 this.rotationObject.transform.localEulerAngles = rot;
             }
             else
             {
-                float num = this.vRotation + this.vjRotation;
                 var rot = this.rotationObject.transform.localEulerAngles;
-                rot.x = num;
+                rot.x = this.vRotation + this.vjRotation;
                 this.rotationObject.transform.localEulerAngles = rot;
             }
         }
@@ -248,12 +239,11 @@ public class MasterCamera : MonoBehaviour
         {
             // After death the lower pitch limit rises by 10 per second until 60, which tilts the
             // view down onto the body. From -60 this takes 12 s. A respawn restores the limit.
-            if ((double) this.mouseVertical.minimum < 60.0)
+            if (this.mouseVertical.minimum < 60f)
                 this.mouseVertical.minimum += 10f * Time.deltaTime;
             this.vRotation = this.AngleClamp(this.vRotation, this.mouseVertical.minimum, this.mouseVertical.maximum);
-            float num = this.vRotation;
             var rot = this.rotationObject.transform.localEulerAngles;
-            rot.x = num;
+            rot.x = this.vRotation;
             this.rotationObject.transform.localEulerAngles = rot;
         }
     }
@@ -262,9 +252,9 @@ public class MasterCamera : MonoBehaviour
     {
         // Only one 360 wrap is applied before clamping. 370 becomes 10, while 800 becomes 440 and
         // is then clamped to max.
-        if ((double)rotation < -360.0)
+        if (rotation < -360f)
             rotation = rotation + 360f;
-        if ((double)rotation > 360.0)
+        if (rotation > 360f)
             rotation = rotation - 360f;
         rotation = Mathf.Clamp(rotation, min, max);
         return rotation;
@@ -275,7 +265,7 @@ public class MasterCamera : MonoBehaviour
         // The ray runs from the camera to the pivot with exactly the gap's length. It returns true
         // when something on LOSLayer lies between them.
         Vector3 direction = this.rotationObject.transform.position - this.cam.transform.position;
-        return Physics.Raycast(this.cam.transform.position, direction, direction.magnitude, (int)LOSLayer);
+        return Physics.Raycast(this.cam.transform.position, direction, direction.magnitude, LOSLayer);
     }
 
     public virtual int GetLocalRotationZ()

@@ -67,11 +67,11 @@ public class adjustEnvironment : UnityEngine.MonoBehaviour
 		// The sun lookups are guarded, so a scene without these objects leaves the fields null.
 		if (UnityEngine.GameObject.Find("/SunPrimaryDay"))
 		{
-			this.priSun = (UnityEngine.GameObject.Find("/SunPrimaryDay").light as UnityEngine.Light);
+			this.priSun = UnityEngine.GameObject.Find("/SunPrimaryDay").light;
 		}
 		if (UnityEngine.GameObject.Find("/SunSecondaryDay"))
 		{
-			this.secSun = (UnityEngine.GameObject.Find("/SunSecondaryDay").light as UnityEngine.Light);
+			this.secSun = UnityEngine.GameObject.Find("/SunSecondaryDay").light;
 		}
 	}
 	
@@ -151,8 +151,8 @@ public class adjustEnvironment : UnityEngine.MonoBehaviour
 		}
 		if (this.setSunIntensity && this.priSun && this.secSun)
 		{
-			(this.priSun.light as UnityEngine.Light).enabled = true;
-			(this.secSun.light as UnityEngine.Light).enabled = true;
+			this.priSun.light.enabled = true;
+			this.secSun.light.enabled = true;
 			this.priSun.light.intensity = this.priSunIntensity;
 			// With brightenDark on, each sun gets 0.1 more than configured. For example, 0.65
 			// becomes 0.75 and 0.2 becomes 0.3.

@@ -46,8 +46,4 @@ public class alertMsg : MonoBehaviour {
 		//replay tween, unless a newer alert is on screen
 		if (thisAlert == alertCount) (tween.GetComponent("TweenPosition") as TweenPosition).PlayForward();
 	}
-
-	public virtual void Main () {
-	
-	}
 }

@@ -21,8 +21,4 @@ public class alertPopUp : MonoBehaviour {
 			Destroy(this);
 		}
 	}
-
-	public virtual void Main () {
-	
-	}
 }

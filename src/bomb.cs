@@ -16,11 +16,11 @@ public class bomb : MonoBehaviour
 
     public void  Start()
     {
-        player =  GameObject.Find("/Player") as GameObject;
-        explosionParticles =  transform.Find("bombBlast") as Transform;
-        redLight =  transform.Find("redLight") as Transform;
-        redLightGlow =  transform.Find("redLightGlow") as Transform;
-        blastRadius =  transform.Find("blastRadius") as Transform;
+        player =  GameObject.Find("/Player");
+        explosionParticles =  transform.Find("bombBlast");
+        redLight =  transform.Find("redLight");
+        redLightGlow =  transform.Find("redLightGlow");
+        blastRadius =  transform.Find("blastRadius");
     }
     
 	public void  Update()
@@ -37,8 +37,8 @@ public class bomb : MonoBehaviour
 	public virtual IEnumerator doExplosion() 
 	{	
 	    audio.Play();
-	    (redLight as Transform).light.enabled = true;
-	    (redLightGlow as Transform).light.enabled = true;
+	    redLight.light.enabled = true;
+	    redLightGlow.light.enabled = true;
 	    // Ten second fuse before the bomb vanishes and emits the blast.
 	    yield return new WaitForSeconds(10);
 	    transform.renderer.enabled = false;
@@ -48,7 +48,7 @@ public class bomb : MonoBehaviour
 	    redLightGlow.gameObject.active = false;
 	    if (explosionParticles != null)
 	    	for (int i=0;i<explosionParticles.childCount;i++)
-				(explosionParticles.GetChild(i) as Transform).particleEmitter.emit = true;
+				explosionParticles.GetChild(i).particleEmitter.emit = true;
 
 	    // A player still inside the radius at detonation is killed and the death logged as a bomb
 	    // death.

@@ -22,8 +22,4 @@ public class buildNotice : MonoBehaviour {
 		GUI.Label(new Rect(Screen.width * 0.01f,Screen.height * 0.01f,Screen.width * 0.95f,Screen.height * 0.4f),hudMessage);
 		
 	}
-
-	public virtual void Main () {
-	
-	}
 }

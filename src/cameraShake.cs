@@ -34,8 +34,4 @@ public class cameraShake : MonoBehaviour {
 			}
 		}
 	}
-
-	public virtual void Main () {
-	
-	}
 }

@@ -31,8 +31,4 @@ public class chapterMsg : MonoBehaviour {
 		//replay tween
 		(tween.GetComponent("TweenPosition") as TweenPosition).PlayForward();
 	}
-
-	public virtual void Main () {
-	
-	}
 }

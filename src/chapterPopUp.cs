@@ -21,8 +21,4 @@ public class chapterPopUp : MonoBehaviour {
 			Destroy(this);
 		}
 	}
-
-	public virtual void Main () {
-	
-	}
 }

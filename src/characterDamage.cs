@@ -89,20 +89,20 @@ public class characterDamage : MonoBehaviour
 
 	public virtual void Start()
 	{
-		player = (GameObject)GameObject.Find("/Player");
-		mcCamera = (GameObject)GameObject.Find("/MasterCameraRig");
-		aelita = (GameObject)GameObject.Find("/Aelita");
-		playerHoldPoint = (GameObject)GameObject.Find("/Player/Armature_001/master/spine_base/holdPoint");
-		pickUpArea = (GameObject)GameObject.Find("/Player/pickUpArea");
-		robotArm = (GameObject)GameObject.Find("robotArm");
-		jetLight = (GameObject)GameObject.Find("JetLight");
-		jet1 = (GameObject)GameObject.Find("Jet1");
-		jet2 = (GameObject)GameObject.Find("Jet2");
-		footsteps = (GameObject)GameObject.Find("/Player/Footsteps");
-		footstepsWalk = (GameObject)GameObject.Find("/Player/FootstepsWalk");
-		bootDust = (GameObject)GameObject.Find("BootDust");
-		landingDust = (GameObject)GameObject.Find("landingDust");
-		armAnimated = (GameObject)GameObject.Find("/Player/Armature_001/master/spine_base/robotArmAnimated");
+		player = GameObject.Find("/Player");
+		mcCamera = GameObject.Find("/MasterCameraRig");
+		aelita = GameObject.Find("/Aelita");
+		playerHoldPoint = GameObject.Find("/Player/Armature_001/master/spine_base/holdPoint");
+		pickUpArea = GameObject.Find("/Player/pickUpArea");
+		robotArm = GameObject.Find("robotArm");
+		jetLight = GameObject.Find("JetLight");
+		jet1 = GameObject.Find("Jet1");
+		jet2 = GameObject.Find("Jet2");
+		footsteps = GameObject.Find("/Player/Footsteps");
+		footstepsWalk = GameObject.Find("/Player/FootstepsWalk");
+		bootDust = GameObject.Find("BootDust");
+		landingDust = GameObject.Find("landingDust");
+		armAnimated = GameObject.Find("/Player/Armature_001/master/spine_base/robotArmAnimated");
 		propRenderers = armAnimated.GetComponentsInChildren<Renderer>();
 	}
 
@@ -140,33 +140,33 @@ public class characterDamage : MonoBehaviour
 		if (isDead && !(RespawnTimeout < RespawnTime))
 		{
 			isDead = false;
-			if ((UnityEngine.Object)GameObject.Find("/PlayerRagdollFly(Clone)") != (UnityEngine.Object)null)
+			if (GameObject.Find("/PlayerRagdollFly(Clone)") != null)
 			{
-				ragdoll = (GameObject)GameObject.Find("/PlayerRagdollFly(Clone)");
+				ragdoll = GameObject.Find("/PlayerRagdollFly(Clone)");
 				UnityEngine.Object.Destroy(ragdoll);
 			}
-			if ((UnityEngine.Object)GameObject.Find("/PlayerRagdollSink(Clone)") != (UnityEngine.Object)null)
+			if (GameObject.Find("/PlayerRagdollSink(Clone)") != null)
 			{
-				ragdoll = (GameObject)GameObject.Find("/PlayerRagdollSink(Clone)");
+				ragdoll = GameObject.Find("/PlayerRagdollSink(Clone)");
 				UnityEngine.Object.Destroy(ragdoll);
 			}
-			if ((UnityEngine.Object)GameObject.Find("/AelitaRagdoll(Clone)") != (UnityEngine.Object)null)
+			if (GameObject.Find("/AelitaRagdoll(Clone)") != null)
 			{
-				aelitaRagdoll = (GameObject)GameObject.Find("/AelitaRagdoll(Clone)");
+				aelitaRagdoll = GameObject.Find("/AelitaRagdoll(Clone)");
 				UnityEngine.Object.Destroy(aelitaRagdoll);
 			}
 			// The player is placed one unit above the checkpoint so the controller does not start
 			// inside the ground.
-			Vector3 position = ((Component)respawnPoint.currentRespawn).transform.position;
+			Vector3 position = respawnPoint.currentRespawn.transform.position;
 			player.transform.position = position + Vector3.up;
-			((Renderer)(SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer)))
+			((SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer)))
 				.enabled = true;
-			((Behaviour)(LPThirdPersonController)player.GetComponent(typeof(LPThirdPersonController))).enabled = true;
+			((LPThirdPersonController)player.GetComponent(typeof(LPThirdPersonController))).enabled = true;
 			if (inventory.carryAelita)
 			{
-				((Renderer)(SkinnedMeshRenderer)GameObject.Find("Body").GetComponent(typeof(SkinnedMeshRenderer)))
+				((SkinnedMeshRenderer)GameObject.Find("Body").GetComponent(typeof(SkinnedMeshRenderer)))
 					.enabled = true;
-				((Renderer)(SkinnedMeshRenderer)GameObject.Find("Eyes").GetComponent(typeof(SkinnedMeshRenderer)))
+				((SkinnedMeshRenderer)GameObject.Find("Eyes").GetComponent(typeof(SkinnedMeshRenderer)))
 					.enabled = true;
 			}
 			if (inventory.hasArm)
@@ -180,8 +180,8 @@ public class characterDamage : MonoBehaviour
 					i++;
 				}
 			}
-			CharacterController characterController = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
-			((Collider)characterController).enabled = true;
+			CharacterController characterController = (CharacterController)GetComponent(typeof(CharacterController));
+			characterController.enabled = true;
 			// The controller's motion state is cleared so no speed, slide or air velocity from
 			// before the death carries over into the respawn.
 			Input.ResetInputAxes();
@@ -247,13 +247,13 @@ public class characterDamage : MonoBehaviour
 	{
 		deadReplacement = deadReplacementAboveGround;
 		pauseMenu.pauseEnabled = false;
-		((Behaviour)(LPThirdPersonController)player.GetComponent(typeof(LPThirdPersonController))).enabled = false;
-		((Renderer)(SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer))).enabled = false;
-		if ((bool)GameObject.Find("basicVisor"))
+		((LPThirdPersonController)player.GetComponent(typeof(LPThirdPersonController))).enabled = false;
+		((SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer))).enabled = false;
+		if (GameObject.Find("basicVisor"))
 		{
 			GameObject.Find("basicVisor").active = false;
 		}
-		if ((bool)GameObject.Find("reflectiveVisor"))
+		if (GameObject.Find("reflectiveVisor"))
 		{
 			GameObject.Find("reflectiveVisor").active = false;
 		}
@@ -270,14 +270,14 @@ public class characterDamage : MonoBehaviour
 		}
 		if (inventory.carryAelita)
 		{
-			((Renderer)(SkinnedMeshRenderer)GameObject.Find("Body").GetComponent(typeof(SkinnedMeshRenderer))).enabled =
+			((SkinnedMeshRenderer)GameObject.Find("Body").GetComponent(typeof(SkinnedMeshRenderer))).enabled =
 				false;
-			((Renderer)(SkinnedMeshRenderer)GameObject.Find("Eyes").GetComponent(typeof(SkinnedMeshRenderer))).enabled =
+			((SkinnedMeshRenderer)GameObject.Find("Eyes").GetComponent(typeof(SkinnedMeshRenderer))).enabled =
 				false;
 		}
 		Input.ResetInputAxes();
-		CharacterController controller = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
-		((Collider)controller).enabled = false;
+		CharacterController controller = (CharacterController)GetComponent(typeof(CharacterController));
+		controller.enabled = false;
 		// A held object is dropped only when the player is not carrying Aelita; killPlayerSink
 		// below has no such exception.
 		if (playerHoldPoint.transform.childCount > 0 && !inventory.carryAelita)
@@ -286,28 +286,27 @@ public class characterDamage : MonoBehaviour
 		}
 		inventory.canUseArm = false;
 		inventory.headlampAllowed = false;
-		((Behaviour)(Light)jetLight.GetComponent(typeof(Light))).enabled = false;
-		((Renderer)(ParticleRenderer)jet1.GetComponent(typeof(ParticleRenderer))).enabled = false;
-		((Renderer)(ParticleRenderer)jet2.GetComponent(typeof(ParticleRenderer))).enabled = false;
+		((Light)jetLight.GetComponent(typeof(Light))).enabled = false;
+		((ParticleRenderer)jet1.GetComponent(typeof(ParticleRenderer))).enabled = false;
+		((ParticleRenderer)jet2.GetComponent(typeof(ParticleRenderer))).enabled = false;
 		bootDust.particleEmitter.emit = false;
 		landingDust.particleEmitter.emit = false;
-		((Component)((Component)this).transform)
-			.gameObject.animation.Play("Standing");
+		transform.gameObject.animation.Play("Standing");
 		footsteps.audio.Stop();
 		footstepsWalk.audio.Stop();
-		((LPThirdPersonController)((Component)((Component)this).transform).GetComponent(typeof(LPThirdPersonController)))
+		((LPThirdPersonController)transform.GetComponent(typeof(LPThirdPersonController)))
 			.footstepsPlaying = "stopped";
 		// silentDeath suppresses the sound for one death only and is cleared right after.
-		if ((bool)dieSound && !silentDeath)
+		if (dieSound && !silentDeath)
 		{
 			playDeathSound();
 		}
 		silentDeath = false;
-		if ((bool)deadReplacement)
+		if (deadReplacement)
 		{
-			Transform dead = (Transform)UnityEngine.Object.Instantiate(deadReplacement, ((Component)this).transform.position,
-				((Component)this).transform.rotation);
-			CopyTransformsRecurse(((Component)this).transform, dead);
+			Transform dead = (Transform)UnityEngine.Object.Instantiate(deadReplacement, transform.position,
+				transform.rotation);
+			CopyTransformsRecurse(transform, dead);
 			GameObject deadSpine = GameObject.Find("/PlayerRagdollFly(Clone)/Armature_001/master/spine_base");
 			// With no blast, a normal death throws the ragdoll along the current velocity scaled
 			// by 1000, and a plain fall uses the gentler scale of 300.
@@ -330,7 +329,7 @@ public class characterDamage : MonoBehaviour
 			// These parts of the ragdoll's arm stay hidden when the player has no arm in the
 			// inventory.
 			ragArmAnimated = dead.Find("Armature_001/master/spine_base/robotArmAnimated");
-			ragPropRenderers = ((Component)ragArmAnimated).gameObject.GetComponentsInChildren<Renderer>();
+			ragPropRenderers = ragArmAnimated.gameObject.GetComponentsInChildren<Renderer>();
 			if (!inventory.hasArm)
 			{
 				int j = 0;
@@ -343,13 +342,13 @@ public class characterDamage : MonoBehaviour
 				}
 			}
 			// The flames are parented to the ragdoll spine so they follow the body while it moves.
-			if (fireDeath && (bool)firePrefab)
+			if (fireDeath && firePrefab)
 			{
-				Transform flames = (Transform)UnityEngine.Object.Instantiate(firePrefab, ((Component)this).transform.position, ((Component)this).transform.rotation);
+				Transform flames = (Transform)UnityEngine.Object.Instantiate(firePrefab, transform.position, transform.rotation);
 				flames.parent = deadSpine.transform;
 			}
 		}
-		if (inventory.carryAelita && (bool)deadReplacementAelita)
+		if (inventory.carryAelita && deadReplacementAelita)
 		{
 			Transform deadAelita = (Transform)UnityEngine.Object.Instantiate(deadReplacementAelita, aelita.transform.position,
 				aelita.transform.rotation);
@@ -369,9 +368,9 @@ public class characterDamage : MonoBehaviour
 			{
 				deadSpineAelita.rigidbody.AddForce(0f - controller.velocity.x + 1000f * explosiveBlast, 0f - controller.velocity.y + 1000f * explosiveBlast, 0f - controller.velocity.z + 1000f * explosiveBlast);
 			}
-			if (fireDeath && (bool)firePrefab)
+			if (fireDeath && firePrefab)
 			{
-				Transform aelitaFlames = (Transform)UnityEngine.Object.Instantiate(firePrefab, ((Component)this).transform.position, ((Component)this).transform.rotation);
+				Transform aelitaFlames = (Transform)UnityEngine.Object.Instantiate(firePrefab, transform.position, transform.rotation);
 				aelitaFlames.parent = deadSpineAelita.transform;
 			}
 		}
@@ -405,18 +404,18 @@ public class characterDamage : MonoBehaviour
 	{
 		deadReplacement = deadReplacementThroughGround;
 		pauseMenu.pauseEnabled = false;
-		((Behaviour)(LPThirdPersonController)((Component)((Component)this).transform).GetComponent(typeof(LPThirdPersonController))).enabled = false;
-		((Renderer)(SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer))).enabled = false;
-		if ((bool)GameObject.Find("basicVisor"))
+		((LPThirdPersonController)transform.GetComponent(typeof(LPThirdPersonController))).enabled = false;
+		((SkinnedMeshRenderer)GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer))).enabled = false;
+		if (GameObject.Find("basicVisor"))
 		{
 			GameObject.Find("basicVisor").active = false;
 		}
-		if ((bool)GameObject.Find("reflectiveVisor"))
+		if (GameObject.Find("reflectiveVisor"))
 		{
 			GameObject.Find("reflectiveVisor").active = false;
 		}
-		CharacterController controller = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
-		((Collider)controller).enabled = false;
+		CharacterController controller = (CharacterController)GetComponent(typeof(CharacterController));
+		controller.enabled = false;
 		if (inventory.hasArm)
 		{
 			int i = 0;
@@ -434,22 +433,21 @@ public class characterDamage : MonoBehaviour
 		}
 		inventory.canUseArm = false;
 		inventory.headlampAllowed = false;
-		((Behaviour)(Light)jetLight.GetComponent(typeof(Light))).enabled = false;
-		((Renderer)(ParticleRenderer)jet1.GetComponent(typeof(ParticleRenderer))).enabled = false;
-		((Renderer)(ParticleRenderer)jet2.GetComponent(typeof(ParticleRenderer))).enabled = false;
+		((Light)jetLight.GetComponent(typeof(Light))).enabled = false;
+		((ParticleRenderer)jet1.GetComponent(typeof(ParticleRenderer))).enabled = false;
+		((ParticleRenderer)jet2.GetComponent(typeof(ParticleRenderer))).enabled = false;
 		bootDust.particleEmitter.emit = false;
 		landingDust.particleEmitter.emit = false;
-		((Component)((Component)this).transform)
-			.gameObject.animation.Play("Standing");
+		transform.gameObject.animation.Play("Standing");
 		footsteps.audio.Stop();
 		footstepsWalk.audio.Stop();
-		((LPThirdPersonController)((Component)((Component)this).transform).GetComponent(typeof(LPThirdPersonController)))
+		((LPThirdPersonController)transform.GetComponent(typeof(LPThirdPersonController)))
 			.footstepsPlaying = "stopped";
-		if ((bool)deadReplacement)
+		if (deadReplacement)
 		{
-			Transform dead = (Transform)UnityEngine.Object.Instantiate(deadReplacement, ((Component)this).transform.position,
-				((Component)this).transform.rotation);
-			CopyTransformsRecurse(((Component)this).transform, dead);
+			Transform dead = (Transform)UnityEngine.Object.Instantiate(deadReplacement, transform.position,
+				transform.rotation);
+			CopyTransformsRecurse(transform, dead);
 		}
 		((MasterCamera)mcCamera.GetComponent(typeof(MasterCamera))).playerDied = true;
 		((MCScroll)mcCamera.GetComponent(typeof(MCScroll))).playerDied = true;
@@ -474,12 +472,12 @@ public class characterDamage : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			Transform transform = current as Transform;
+			Transform child = current as Transform;
 			UnityRuntimeServices.Update(enumerator, current);
-			Transform transform2 = src.Find(((UnityEngine.Object)transform).name);
-			if ((bool)transform2)
+			Transform srcChild = src.Find(child.name);
+			if (srcChild)
 			{
-				CopyTransformsRecurse(transform2, transform);
+				CopyTransformsRecurse(srcChild, child);
 			}
 		}
 	}
@@ -488,10 +486,6 @@ public class characterDamage : MonoBehaviour
 	{
 		// PlayClipAtPoint creates its own temporary source, so the sound keeps playing at the spot
 		// where the player died.
-		AudioSource.PlayClipAtPoint(dieSound, ((Component)this).transform.position, 1f);
-	}
-
-	public virtual void Main()
-	{
+		AudioSource.PlayClipAtPoint(dieSound, transform.position, 1f);
 	}
 }

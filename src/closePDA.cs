@@ -17,8 +17,4 @@ public class closePDA : MonoBehaviour {
   public virtual void OnClick () {
 		( masterC.GetComponent("showHidePDA") as showHidePDA ).hidePDA();
 	}
-
-	public virtual void Main () {
-	
-	}
 }

@@ -21,7 +21,7 @@ public class craneControl : MonoBehaviour
         // Unset fields fall back to palette1 and heights 482.5 to 486.5; a height set to exactly
         // zero is treated as unset.
         if (cranePalette == null)
-            cranePalette = GameObject.Find("/palette1") as GameObject;
+            cranePalette = GameObject.Find("/palette1");
         if (minHeight == 0)
             minHeight = 482.5f;
         if (maxHeight == 0)

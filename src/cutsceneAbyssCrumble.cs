@@ -18,7 +18,7 @@ public class cutsceneAbyssCrumble : MonoBehaviour
 	{
 		// Turning off the trigger first keeps the rocks from crumbling a second time.
 		if (other.gameObject.name == "Player") {
-			(gameObject.collider).enabled = false;
+			gameObject.collider.enabled = false;
 			CrumbleRocks();
 		}
 	}
@@ -36,8 +36,8 @@ public class cutsceneAbyssCrumble : MonoBehaviour
 		// fall.
 		for (int i = 0; i < crumbleGroup.transform.childCount; i++) {
 			Transform child = crumbleGroup.transform.GetChild(i);
-			(child.gameObject.rigidbody).useGravity = true;
-			(child.gameObject.rigidbody).isKinematic = false;
+			child.gameObject.rigidbody.useGravity = true;
+			child.gameObject.rigidbody.isKinematic = false;
 		}
 	}
 }

@@ -72,9 +72,8 @@ public class cutsceneActivateRing : MonoBehaviour
 		
 		// Saved and restored at the end of the cutscene. The height is zeroed meanwhile.
 		origLocationPoint = locationAdjustment.transform.localPosition;
-		int tempY = 0;
 		Vector3 tempLoc2 = locationAdjustment.transform.localPosition;
-		tempLoc2.y = tempY;
+		tempLoc2.y = 0;
 		locationAdjustment.transform.localPosition = tempLoc2;
 		
 		// Saved and set to 0.1 for the close shot, then restored before control returns.
@@ -93,9 +92,8 @@ public class cutsceneActivateRing : MonoBehaviour
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		
 		// set cur distance slider
-		int tempDist = 0;
 		Vector3 tempLoc = scroller.transform.localPosition;
-		tempLoc.z = tempDist;
+		tempLoc.z = 0;
 		scroller.transform.localPosition = tempLoc;
 		
 		// The fade-in takes 1.5 s, but the wait is only 0.5 s, so the audio starts partway through
@@ -123,9 +121,8 @@ public class cutsceneActivateRing : MonoBehaviour
 		
 		camera1.camera.fieldOfView = 60;
 		
-		tempDist = -5;
 		tempLoc = scroller.transform.localPosition;
-		tempLoc.z = tempDist;
+		tempLoc.z = -5;
 		scroller.transform.localPosition = tempLoc;
 		
 		locationAdjustment.transform.localPosition = origLocationPoint;

@@ -78,12 +78,9 @@ public class cutsceneAelitaEscapes : MonoBehaviour
             if (stage == 2)
             {
 
-                Vector3 vec = mcCamera.transform.position;
-                mcCamera.transform.position = vec = new Vector3(mcCamera.transform.position.x + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime, mcCamera.transform.position.y, mcCamera.transform.position.z);
-                Vector3 vec2 = mcCamera.transform.position;
-                mcCamera.transform.position = vec2 = new Vector3(mcCamera.transform.position.x, mcCamera.transform.position.y + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime, mcCamera.transform.position.z);
-                Vector3 vec3 = mcCamera.transform.position;
-                mcCamera.transform.position = vec3 = new Vector3(mcCamera.transform.position.x, mcCamera.transform.position.y, mcCamera.transform.position.z + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime);
+                mcCamera.transform.position = new Vector3(mcCamera.transform.position.x + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime, mcCamera.transform.position.y, mcCamera.transform.position.z);
+                mcCamera.transform.position = new Vector3(mcCamera.transform.position.x, mcCamera.transform.position.y + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime, mcCamera.transform.position.z);
+                mcCamera.transform.position = new Vector3(mcCamera.transform.position.x, mcCamera.transform.position.y, mcCamera.transform.position.z + UnityEngine.Random.Range(-0.08f, 0.08f) * Time.deltaTime);
             }
 
             if (stage == 3)
@@ -96,7 +93,7 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if ((other.gameObject.name) == "Player" && event1Enabled)
+        if (other.gameObject.name == "Player" && event1Enabled)
         {
             StartCoroutine(startCutscene());
         }
@@ -128,7 +125,8 @@ public class cutsceneAelitaEscapes : MonoBehaviour
         origLocationPoint = locationAdjustment.transform.localPosition;
 
         Vector3 pos = locationAdjustment.transform.localPosition;
-        locationAdjustment.transform.localPosition = pos = new Vector3(pos.x, pos.y = 0, pos.z);
+        pos.y = 0;
+        locationAdjustment.transform.localPosition = pos;
 
         origNearClip = camera1.camera.nearClipPlane;
         camera1.camera.nearClipPlane = 0.1f;
@@ -139,8 +137,9 @@ public class cutsceneAelitaEscapes : MonoBehaviour
         mcCamera.transform.position = cameraWaypoint.transform.position;
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        Vector3 vec3 = scroller.transform.localPosition;
-        scroller.transform.localPosition = vec3 = new Vector3(vec3.x, vec3.y, vec3.z = 0);
+        Vector3 scrollerPos = scroller.transform.localPosition;
+        scrollerPos.z = 0;
+        scroller.transform.localPosition = scrollerPos;
 
         if (GameObject.Find("/FadeInOut"))
         {

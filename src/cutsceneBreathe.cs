@@ -108,7 +108,7 @@ public class cutsceneBreathe : MonoBehaviour
 		event1Enabled = false;
 		event1Time = Time.time;
 		
-		((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).Frozen = true;
+		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 		
 		player.animation.Play("Standing");
 		
@@ -126,8 +126,8 @@ public class cutsceneBreathe : MonoBehaviour
 		camera1.camera.nearClipPlane = 0.1f;
 		
 		mcCamera.transform.position = cameraWaypoint.transform.position;
-		((mcCamera.GetComponent("MasterCamera") as MasterCamera)).enabled = false;
-		((mcCamera.GetComponent("MCScroll") as MCScroll)).enabled = false;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
+		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 		
 		// Resets rig rotation and zeroes scroller depth so the rig root alone sets the view while
 		// the waypoints drive it.
@@ -172,7 +172,7 @@ public class cutsceneBreathe : MonoBehaviour
 		// Stops LateUpdate from driving the camera before control is handed back.
 		event1Active = false;
 		
-		((aelita.GetComponent(typeof(Collider)) as Collider)).enabled = false;
+		(aelita.GetComponent(typeof(Collider)) as Collider).enabled = false;
 		
 		aelita.transform.position = player.transform.position;
 		// Parents the companion to the hero's spine bone so she is carried with his animation.
@@ -195,19 +195,19 @@ public class cutsceneBreathe : MonoBehaviour
 		camera1.camera.nearClipPlane = origNearClip;
 		scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, -5.0f);
 		
-		((mcCamera.GetComponent("MasterCamera") as MasterCamera)).enabled = true;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 		
-		((mcCamera.GetComponent("MasterCamera") as MasterCamera)).hRotation = 0.0f;
-		((mcCamera.GetComponent("MasterCamera") as MasterCamera)).vRotation = rotationObject.transform.eulerAngles.x;
-		((mcCamera.GetComponent("MasterCamera") as MasterCamera)).preferredDistance = 8.0f;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).hRotation = 0.0f;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).vRotation = rotationObject.transform.eulerAngles.x;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).preferredDistance = 8.0f;
 		
-		((mcCamera.GetComponent("MCScroll") as MCScroll)).enabled = true;
+		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 		
 		// Removing the trigger stops the scene from replaying on a later entry.
 		Destroy(collider);
 		
-		((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).Frozen = false;
-		((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).moveDirection = player.transform.TransformDirection(Vector3.forward);
+		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = false;
+		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).moveDirection = player.transform.TransformDirection(Vector3.forward);
 		
 		// Clears any leftover fade object before starting a new fade in.
 		if (GameObject.Find("/FadeInOut"))
@@ -221,6 +221,6 @@ public class cutsceneBreathe : MonoBehaviour
 		FadeInOrOut.FadeAndLoadLevel(true, new Color(1.0f, 1.0f, 1.0f, 0.2f), 0.5f, 0.0f);
 		
 		if (targetMusic)
-			((targetMusic.GetComponent("playMusic") as playMusic)).playFromRemote = true;
+			(targetMusic.GetComponent("playMusic") as playMusic).playFromRemote = true;
 	}
 }

@@ -40,7 +40,7 @@ public class cutsceneFloatingIslands : MonoBehaviour
 		cameraShake.shakeDuration = 0.75f;
 		cameraShake.doShake = true;
 		Component[] particleEmitters = null;
-		particleEmitters = islandDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		particleEmitters = islandDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component particleEmitter in particleEmitters)
 			particleEmitter.gameObject.particleEmitter.emit = true;
 		

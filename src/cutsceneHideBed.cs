@@ -37,7 +37,7 @@ public class cutsceneHideBed : MonoBehaviour
 			currentRenderer.enabled = false;
 		}
 		Destroy(floatingBed.gameObject);
-		FadeInOrOut.FadeAndLoadLevel((object) true, new Color(1, 1, 1, .2f), .5f, 0);
+		FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, .2f), .5f, 0);
 		yield return new WaitForSeconds(.5f);
 		// Removing the component stops a second entry from starting hideBed again on an object
 		// already destroyed.

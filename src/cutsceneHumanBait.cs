@@ -44,7 +44,7 @@ public class cutsceneHumanBait : UnityEngine.MonoBehaviour
 		locationAdjustment = UnityEngine.GameObject.Find("MC.LocationAdjustment");
 		// Runs on every load, not only when goAtStart is set, so the shared AI waypoint is
 		// repointed as soon as this object starts.
-		AI.curWayPoint = ((AutoWayPoint)newWayPoint.gameObject.GetComponent("AutoWayPoint"));
+		AI.curWayPoint = (AutoWayPoint)newWayPoint.gameObject.GetComponent("AutoWayPoint");
 		// Skips the cutscene's end pose by placing Aelita at the overlook straight away, with the
 		// same pose the coroutine sets last.
 		if (goAtStart)
@@ -146,7 +146,7 @@ public class cutsceneHumanBait : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(0.5f);
 		((AI)aelita.GetComponent("AI")).StartCoroutine(((AI)aelita.GetComponent("AI")).Run());
 		event1Active = false;
-		if (((bool)UnityEngine.GameObject.Find("/FadeInOut")))
+		if (UnityEngine.GameObject.Find("/FadeInOut"))
 		{
 			UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("/FadeInOut"));
 		}
@@ -178,8 +178,5 @@ public class cutsceneHumanBait : UnityEngine.MonoBehaviour
 		((AI)aelita.GetComponent("AI")).Stand();
 		aelita.transform.position = AelitaLocationOverlook.transform.position;
 		aelita.transform.rotation = UnityEngine.Quaternion.Euler(0, 284, 0);
-	}
-	public virtual void Main()
-	{
 	}
 }

@@ -77,7 +77,7 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
         string subtitleTxt = Language.Get(soundName, "subtitles");
         // This splits on the two literal characters backslash and n, not on a newline. startEvent1
         // reads segments 0 to 6, so the entry needs at least seven parts.
-        subtitleSegments = (UnityScript.Lang.Array)subtitleTxt.Split(new string[] { "\\n" }, StringSplitOptions.None);
+        subtitleSegments = subtitleTxt.Split(new string[] { "\\n" }, StringSplitOptions.None);
     }
 
     public virtual void LateUpdate()
@@ -89,9 +89,8 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
             {
                 // This moves the scene waypoint itself, 0.1 units per second along z. The move is
                 // kept, because the cutscene plays only once.
-                float zPos = cameraWaypoint.transform.position.z + 0.1f * Time.deltaTime;
                 Vector3 wpPos = cameraWaypoint.transform.position;
-                wpPos.z = zPos;
+                wpPos.z = cameraWaypoint.transform.position.z + 0.1f * Time.deltaTime;
                 cameraWaypoint.transform.position = wpPos;
                 mcCamera.transform.position = cameraWaypoint.transform.position;
                 mcCamera.transform.LookAt(cameraWaypoint2);
@@ -111,17 +110,14 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
             {
                 mcCamera.transform.position = cameraWaypoint5.transform.position;
                 // Random walk of the look target: each axis drifts at most 0.2 units per second.
-                float slewNumX = cameraWaypoint6.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 Vector3 lookPos = cameraWaypoint6.transform.position;
-                lookPos.x = slewNumX;
+                lookPos.x = cameraWaypoint6.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 cameraWaypoint6.transform.position = lookPos;
-                float slewNumY = cameraWaypoint6.transform.position.y + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 lookPos = cameraWaypoint6.transform.position;
-                lookPos.y = slewNumY;
+                lookPos.y = cameraWaypoint6.transform.position.y + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 cameraWaypoint6.transform.position = lookPos;
-                float slewNumZ = cameraWaypoint6.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 lookPos = cameraWaypoint6.transform.position;
-                lookPos.z = slewNumZ;
+                lookPos.z = cameraWaypoint6.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f) * Time.deltaTime;
                 cameraWaypoint6.transform.position = lookPos;
                 mcCamera.transform.LookAt(cameraWaypoint6.transform.position);
             }
@@ -167,17 +163,14 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
                 // offset changes every 0.04 seconds, not every frame.
                 if (!(Time.time <= lastShakeTime + 0.04f))
                 {
-                    float ranPosX = camPosx + UnityEngine.Random.Range(-0.1f, 0.1f);
                     Vector3 shakePos = cameraWaypoint4.transform.position;
-                    shakePos.x = ranPosX;
+                    shakePos.x = camPosx + UnityEngine.Random.Range(-0.1f, 0.1f);
                     cameraWaypoint4.transform.position = shakePos;
-                    float ranPosY = camPosy + UnityEngine.Random.Range(-0.1f, 0.1f);
                     shakePos = cameraWaypoint4.transform.position;
-                    shakePos.y = ranPosY;
+                    shakePos.y = camPosy + UnityEngine.Random.Range(-0.1f, 0.1f);
                     cameraWaypoint4.transform.position = shakePos;
-                    float ranPosZ = camPosz + UnityEngine.Random.Range(-0.1f, 0.1f);
                     shakePos = cameraWaypoint4.transform.position;
-                    shakePos.z = ranPosZ;
+                    shakePos.z = camPosz + UnityEngine.Random.Range(-0.1f, 0.1f);
                     cameraWaypoint4.transform.position = shakePos;
                     lastShakeTime = Time.time;
                 }
@@ -195,13 +188,11 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
 
                 StartCoroutine(fastDust());
                 // A single jump, 0.3 back and 0.2 down, for the jerk-up shot.
-                float zPos = cameraWaypoint.transform.position.z - 0.3f;
                 Vector3 wpPos = cameraWaypoint.transform.position;
-                wpPos.z = zPos;
+                wpPos.z = cameraWaypoint.transform.position.z - 0.3f;
                 cameraWaypoint.transform.position = wpPos;
-                float yPos = cameraWaypoint.transform.position.y - 0.2f;
                 wpPos = cameraWaypoint.transform.position;
-                wpPos.y = yPos;
+                wpPos.y = cameraWaypoint.transform.position.y - 0.2f;
                 cameraWaypoint.transform.position = wpPos;
                 mcCamera.transform.position = cameraWaypoint.transform.position;
 
@@ -218,17 +209,14 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
             {
                 if (!(Time.time <= lastShakeTime + 0.03f))
                 {
-                    float ranPosX = camPosx + UnityEngine.Random.Range(-0.3f, 0.3f);
                     Vector3 shakePos = cameraWaypoint2.transform.position;
-                    shakePos.x = ranPosX;
+                    shakePos.x = camPosx + UnityEngine.Random.Range(-0.3f, 0.3f);
                     cameraWaypoint2.transform.position = shakePos;
-                    float ranPosY = camPosy + UnityEngine.Random.Range(-0.3f, 0.3f);
                     shakePos = cameraWaypoint2.transform.position;
-                    shakePos.y = ranPosY;
+                    shakePos.y = camPosy + UnityEngine.Random.Range(-0.3f, 0.3f);
                     cameraWaypoint2.transform.position = shakePos;
-                    float ranPosZ = camPosz + UnityEngine.Random.Range(-0.3f, 0.3f);
                     shakePos = cameraWaypoint2.transform.position;
-                    shakePos.z = ranPosZ;
+                    shakePos.z = camPosz + UnityEngine.Random.Range(-0.3f, 0.3f);
                     cameraWaypoint2.transform.position = shakePos;
                     lastShakeTime = Time.time;
                 }
@@ -240,25 +228,20 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
                 camera1.camera.fieldOfView = 60f;
                 // Waypoints 3 and 4 both shift 1.5 back and 1 to the side. Only the height gap
                 // between them changes. Waypoint 3 also gains 2 in height.
-                float yPos = cameraWaypoint3.transform.position.y + 2f;
                 Vector3 wp3Pos = cameraWaypoint3.transform.position;
-                wp3Pos.y = yPos;
+                wp3Pos.y = cameraWaypoint3.transform.position.y + 2f;
                 cameraWaypoint3.transform.position = wp3Pos;
-                float zPos2 = cameraWaypoint3.transform.position.z - 1.5f;
                 wp3Pos = cameraWaypoint3.transform.position;
-                wp3Pos.z = zPos2;
+                wp3Pos.z = cameraWaypoint3.transform.position.z - 1.5f;
                 cameraWaypoint3.transform.position = wp3Pos;
-                float zPos3 = cameraWaypoint4.transform.position.z - 1.5f;
                 Vector3 wp4Pos = cameraWaypoint4.transform.position;
-                wp4Pos.z = zPos3;
+                wp4Pos.z = cameraWaypoint4.transform.position.z - 1.5f;
                 cameraWaypoint4.transform.position = wp4Pos;
-                float sidePos2 = cameraWaypoint3.transform.position.x + 1f;
                 wp3Pos = cameraWaypoint3.transform.position;
-                wp3Pos.x = sidePos2;
+                wp3Pos.x = cameraWaypoint3.transform.position.x + 1f;
                 cameraWaypoint3.transform.position = wp3Pos;
-                float sidePos3 = cameraWaypoint4.transform.position.x + 1f;
                 wp4Pos = cameraWaypoint4.transform.position;
-                wp4Pos.x = sidePos3;
+                wp4Pos.x = cameraWaypoint4.transform.position.x + 1f;
                 cameraWaypoint4.transform.position = wp4Pos;
 
                 stage = 5f;
@@ -268,9 +251,8 @@ public class cutsceneSaveTheCrewMember : MonoBehaviour
             {
                 // 0.7 units per second over the 4 seconds up to the end is about 2.8 units of
                 // climb.
-                float yPos2 = cameraWaypoint3.transform.position.y + 0.7f * Time.deltaTime;
                 Vector3 wp3Pos = cameraWaypoint3.transform.position;
-                wp3Pos.y = yPos2;
+                wp3Pos.y = cameraWaypoint3.transform.position.y + 0.7f * Time.deltaTime;
                 cameraWaypoint3.transform.position = wp3Pos;
                 mcCamera.transform.position = cameraWaypoint3.transform.position;
                 mcCamera.transform.LookAt(cameraWaypoint4);

@@ -206,7 +206,7 @@ public class cutsceneSaved : MonoBehaviour
 		
 		// Saved so the rig offset can be restored once the cutscene ends.
 		origLocationPoint = locationAdjustment.transform.localPosition;
-		locationAdjustment.transform.localPosition = locationAdjustment.transform.localPosition = new Vector3(locationAdjustment.transform.localPosition.x, 0, locationAdjustment.transform.localPosition.z);
+		locationAdjustment.transform.localPosition = new Vector3(locationAdjustment.transform.localPosition.x, 0, locationAdjustment.transform.localPosition.z);
 		
 		// Saved before lowering so the original near clip can be put back; 0.1 allows close-up
 		// shots without clipping.
@@ -216,7 +216,7 @@ public class cutsceneSaved : MonoBehaviour
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
 		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		scroller.transform.localPosition = scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, 0);
+		scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, 0);
 		
 		
 		mcCamera.transform.position = cameraWaypoint.transform.position;
@@ -411,7 +411,7 @@ public class cutsceneSaved : MonoBehaviour
 		camera1.camera.nearClipPlane = origNearClip;
 		// Sets the scroller back to -5 rather than a saved value; depth is zeroed during the
 		// cutscene.
-		scroller.transform.localPosition = scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, -5);
+		scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, -5);
 		
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).hRotation = 0;

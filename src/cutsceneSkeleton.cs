@@ -69,11 +69,11 @@ public class cutsceneSkeleton : MonoBehaviour {
 	void LateUpdate() {
 		if(event1Active==true){ //here's what has to be done for the duration of ongoing event
 			if(stage==0){
-				var v3 = cameraWaypoint.transform.position;
+				var wpPos = cameraWaypoint.transform.position;
 				// This moves the scene waypoint itself, 0.1 units per second, about 1.2 units over
 				// stage 0. Stage 3's offsets start from this drifted spot.
-				v3.z = cameraWaypoint.transform.position.z + 0.1f*Time.deltaTime;
-				cameraWaypoint.transform.position = v3;
+				wpPos.z = cameraWaypoint.transform.position.z + 0.1f*Time.deltaTime;
+				cameraWaypoint.transform.position = wpPos;
 				mcCamera.transform.position=cameraWaypoint.transform.position;
 				mcCamera.transform.LookAt(cameraWaypoint2);
 			}
@@ -86,19 +86,19 @@ public class cutsceneSkeleton : MonoBehaviour {
 			}
 			if(stage==1){
 				mcCamera.transform.position=cameraWaypoint5.transform.position;
-				var v3 = cameraWaypoint6.transform.position;
+				var lookPos = cameraWaypoint6.transform.position;
 				// Each axis takes a random step of up to 0.2 per second. Steps are added to the
 				// current position, so the drift is not pulled back.
-				v3.x = cameraWaypoint6.transform.position.x + Random.Range(-0.2f,0.2f)*Time.deltaTime;
-				cameraWaypoint6.transform.position = v3;
+				lookPos.x = cameraWaypoint6.transform.position.x + Random.Range(-0.2f,0.2f)*Time.deltaTime;
+				cameraWaypoint6.transform.position = lookPos;
 				
-				var v31 = cameraWaypoint6.transform.position;
-				v31.y = cameraWaypoint6.transform.position.y + Random.Range(-0.2f,0.2f)*Time.deltaTime;
-				cameraWaypoint6.transform.position = v31;
+				lookPos = cameraWaypoint6.transform.position;
+				lookPos.y = cameraWaypoint6.transform.position.y + Random.Range(-0.2f,0.2f)*Time.deltaTime;
+				cameraWaypoint6.transform.position = lookPos;
 				
-				var v32 = cameraWaypoint6.transform.position;
-				v32.z = cameraWaypoint6.transform.position.z + Random.Range(-0.2f,0.2f)*Time.deltaTime;
-				cameraWaypoint6.transform.position = v32;
+				lookPos = cameraWaypoint6.transform.position;
+				lookPos.z = cameraWaypoint6.transform.position.z + Random.Range(-0.2f,0.2f)*Time.deltaTime;
+				cameraWaypoint6.transform.position = lookPos;
 				mcCamera.transform.LookAt(cameraWaypoint6.transform.position);
 			}
 			
@@ -137,17 +137,17 @@ public class cutsceneSkeleton : MonoBehaviour {
 				mcCamera.transform.position=cameraWaypoint3.transform.position;
 				// Re-rolled at most every 0.04 s, about 25 times a second at any frame rate.
 				if(!(Time.time <=lastShakeTime + 0.04f)){
-					var v3 = cameraWaypoint4.transform.position;
-					v3.x = camPosx + Random.Range(-0.1f,0.1f);
-					cameraWaypoint4.transform.position = v3;
+					var shakePos = cameraWaypoint4.transform.position;
+					shakePos.x = camPosx + Random.Range(-0.1f,0.1f);
+					cameraWaypoint4.transform.position = shakePos;
 				
-					var v31 = cameraWaypoint4.transform.position;
-					v31.y = camPosy + Random.Range(-0.1f,0.1f);
-					cameraWaypoint4.transform.position = v31;
+					shakePos = cameraWaypoint4.transform.position;
+					shakePos.y = camPosy + Random.Range(-0.1f,0.1f);
+					cameraWaypoint4.transform.position = shakePos;
 				
-					var v32 = cameraWaypoint4.transform.position;
-					v32.z = camPosz + Random.Range(-0.1f,0.1f);
-					cameraWaypoint4.transform.position = v32;
+					shakePos = cameraWaypoint4.transform.position;
+					shakePos.z = camPosz + Random.Range(-0.1f,0.1f);
+					cameraWaypoint4.transform.position = shakePos;
 					lastShakeTime=Time.time;
 				}
 				mcCamera.transform.LookAt(cameraWaypoint4);
@@ -167,13 +167,13 @@ public class cutsceneSkeleton : MonoBehaviour {
 				
 				// This applies on top of stage 0's drift: a further 0.3 back on z and 0.2 down on
 				// y.
-				var v3 = cameraWaypoint.transform.position;
-				v3.z = cameraWaypoint.transform.position.z - 0.3f;
-				cameraWaypoint.transform.position = v3;
+				var wpPos = cameraWaypoint.transform.position;
+				wpPos.z = cameraWaypoint.transform.position.z - 0.3f;
+				cameraWaypoint.transform.position = wpPos;
 				
-				var v31 = cameraWaypoint.transform.position;
-				v31.y = cameraWaypoint.transform.position.y - 0.2f;
-				cameraWaypoint.transform.position = v31;
+				wpPos = cameraWaypoint.transform.position;
+				wpPos.y = cameraWaypoint.transform.position.y - 0.2f;
+				cameraWaypoint.transform.position = wpPos;
 				
 				mcCamera.transform.position = cameraWaypoint.transform.position;
 				
@@ -184,17 +184,17 @@ public class cutsceneSkeleton : MonoBehaviour {
 			}
 			if(stage==4){
 				if(!(Time.time <=lastShakeTime + 0.03f)){
-					var v3 = cameraWaypoint2.transform.position;
-					v3.x = camPosx + Random.Range(-0.3f,0.3f);
-					cameraWaypoint2.transform.position = v3;
+					var shakePos = cameraWaypoint2.transform.position;
+					shakePos.x = camPosx + Random.Range(-0.3f,0.3f);
+					cameraWaypoint2.transform.position = shakePos;
 				
-					var v31 = cameraWaypoint2.transform.position;
-					v31.y = camPosy + Random.Range(-0.3f,0.3f);
-					cameraWaypoint2.transform.position = v31;
+					shakePos = cameraWaypoint2.transform.position;
+					shakePos.y = camPosy + Random.Range(-0.3f,0.3f);
+					cameraWaypoint2.transform.position = shakePos;
 				
-					var v32 = cameraWaypoint2.transform.position;
-					v32.z = camPosz + Random.Range(-0.3f,0.3f);
-					cameraWaypoint2.transform.position = v32;
+					shakePos = cameraWaypoint2.transform.position;
+					shakePos.z = camPosz + Random.Range(-0.3f,0.3f);
+					cameraWaypoint2.transform.position = shakePos;
 					lastShakeTime=Time.time;
 				}
 				mcCamera.transform.LookAt(cameraWaypoint2);
@@ -206,34 +206,34 @@ public class cutsceneSkeleton : MonoBehaviour {
 			if(!(Time.time <= event1Time + 27) && stage == 4){
 				camera1.camera.fieldOfView = 60;
 				
-				var v3 = cameraWaypoint3.transform.position;
-				v3.y = cameraWaypoint3.transform.position.y + 2;
-				cameraWaypoint3.transform.position = v3;
+				var wp3Pos = cameraWaypoint3.transform.position;
+				wp3Pos.y = cameraWaypoint3.transform.position.y + 2;
+				cameraWaypoint3.transform.position = wp3Pos;
 				
-				var v31 = cameraWaypoint3.transform.position;
-				v31.z = cameraWaypoint3.transform.position.z - 1.5f;
-				cameraWaypoint3.transform.position = v31;
+				wp3Pos = cameraWaypoint3.transform.position;
+				wp3Pos.z = cameraWaypoint3.transform.position.z - 1.5f;
+				cameraWaypoint3.transform.position = wp3Pos;
 				
-				var v32 = cameraWaypoint4.transform.position;
-				v32.z = cameraWaypoint4.transform.position.z - 1.5f;
-				cameraWaypoint4.transform.position = v32;
+				var wp4Pos = cameraWaypoint4.transform.position;
+				wp4Pos.z = cameraWaypoint4.transform.position.z - 1.5f;
+				cameraWaypoint4.transform.position = wp4Pos;
 				
-				var v33 = cameraWaypoint3.transform.position;
-				v33.x = cameraWaypoint3.transform.position.x + 1;
-				cameraWaypoint3.transform.position = v33;
+				wp3Pos = cameraWaypoint3.transform.position;
+				wp3Pos.x = cameraWaypoint3.transform.position.x + 1;
+				cameraWaypoint3.transform.position = wp3Pos;
 				
-				var v34 = cameraWaypoint4.transform.position;
-				v34.x = cameraWaypoint4.transform.position.x + 1;
-				cameraWaypoint4.transform.position = v34;
+				wp4Pos = cameraWaypoint4.transform.position;
+				wp4Pos.x = cameraWaypoint4.transform.position.x + 1;
+				cameraWaypoint4.transform.position = wp4Pos;
 
 				stage = 5;
 			}
 			
 			if(stage==5){
-				var v31 = cameraWaypoint3.transform.position;
+				var wp3Pos = cameraWaypoint3.transform.position;
 				// The camera rises 0.7 units per second, about 2.8 units by the 31 s mark.
-				v31.y = cameraWaypoint3.transform.position.y + 0.7f*Time.deltaTime;
-				cameraWaypoint3.transform.position = v31;
+				wp3Pos.y = cameraWaypoint3.transform.position.y + 0.7f*Time.deltaTime;
+				cameraWaypoint3.transform.position = wp3Pos;
 				mcCamera.transform.position=cameraWaypoint3.transform.position;
 				mcCamera.transform.LookAt(cameraWaypoint4);
 			}
@@ -253,7 +253,7 @@ public class cutsceneSkeleton : MonoBehaviour {
 	/// the timeline counts from then.
 	/// </summary>
 	public IEnumerator startEvent1(){ // called after player enters trigger
-		((dustDevil.GetComponent("dustDevilActions") as dustDevilActions)).killDevil=true;
+		(dustDevil.GetComponent("dustDevilActions") as dustDevilActions).killDevil=true;
 		audio.Play();
 		cutsceneMusic.audio.Play();
 		event1Enabled = false;
@@ -284,9 +284,9 @@ public class cutsceneSkeleton : MonoBehaviour {
 		mcCamera.transform.position=cameraWaypoint.transform.position;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		
-		var v3 = scroller.transform.localPosition;
-		v3.z=-5;
-		scroller.transform.localPosition = v3;
+		var scrollerPos = scroller.transform.localPosition;
+		scrollerPos.z=-5;
+		scroller.transform.localPosition = scrollerPos;
 		
 		player.transform.position=playerWaypoint.transform.position;
 		player.transform.rotation = Quaternion.Euler(0, 78, 0);
@@ -317,9 +317,9 @@ public class cutsceneSkeleton : MonoBehaviour {
 		mcCamera.transform.position = player.transform.position;
 		// Keeps only yaw and drops the pitch and roll left by LookAt.
 		mcCamera.transform.localEulerAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0.0f);
-		var v3 = scroller.transform.localPosition;
-		v3.z = -5;
-		scroller.transform.localPosition = v3;
+		var scrollerPos = scroller.transform.localPosition;
+		scrollerPos.z = -5;
+		scroller.transform.localPosition = scrollerPos;
 		
 		(mcCamera.GetComponent("MasterCamera") as Behaviour).enabled=true;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).hRotation = 0;

@@ -213,10 +213,8 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 	  (camera1.GetComponent("DepthOfField34") as DepthOfField34).enabled = false;
 	  mcCamera.transform.position = cameraWaypoint3.transform.position;
 	  // Only the book's height is changed. x and z stay where the scene placed them.
-	  float newY = 390.0242f;
-	  
 	  Vector3 newBookPosition = book.transform.position;
-	  newBookPosition.y = newY;
+	  newBookPosition.y = 390.0242f;
 	  book.transform.position = newBookPosition;
 	  mcCamera.transform.LookAt(book.transform.position);
 	  

@@ -41,6 +41,4 @@ public class cutsceneSubtitles : UnityEngine.MonoBehaviour
 			this.StartCoroutine_Auto(this.ShowSubtitles());
 		}
 	}
-
-	public virtual void Main() {}
 }

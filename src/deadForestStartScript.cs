@@ -72,11 +72,8 @@ public class deadForestStartScript : MonoBehaviour
 				mcCamera.transform.LookAt(player.transform.position);
 				if (mcCamera.transform.position.y > 505)
 				{
-					float newPos;
-					Vector3 tempPos;
-					newPos = mcCamera.transform.position.y -1*Time.deltaTime;
-					tempPos = (mcCamera.transform.position);
-					tempPos.y = newPos;
+					Vector3 tempPos = mcCamera.transform.position;
+					tempPos.y = mcCamera.transform.position.y -1*Time.deltaTime;
 					mcCamera.transform.position = tempPos;
 				}
 			}
@@ -118,7 +115,7 @@ public class deadForestStartScript : MonoBehaviour
 					(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 					(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 					(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).walkOnly = false;
-					FadeInOrOut.FadeAndLoadLevel((object) true, new Color(1, 1, 1, .2f), .5f, 0);
+					FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, .2f), .5f, 0);
 					showHidePDA.disablePDA = false;
 					// Clearing this ends the intro; event1Enabled is already false, so it never
 					// restarts.
@@ -155,6 +152,6 @@ public class deadForestStartScript : MonoBehaviour
 			//so we don't have to wait for cutscene to end to get back to gameplay
 			event1Timeout = 0;
 		}
-		FadeInOrOut.FadeAndLoadLevel((object) true, Color.black, 1, 0);
+		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1, 0);
 	}
 }

@@ -174,8 +174,8 @@ public class doorRelicPuzzle : MonoBehaviour
 			
 			//freeze player & attacking robot			
 			(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = false;
-			(GameObject.Find("sideCamera").camera).enabled = false;
-			(GameObject.Find("RobotArmMainCamera").camera).enabled = false;
+			GameObject.Find("sideCamera").camera.enabled = false;
+			GameObject.Find("RobotArmMainCamera").camera.enabled = false;
 			(GameObject.Find("robotArm").GetComponent("robotArmControl") as robotArmControl).enabled = false;
 			
 			yield return null;
@@ -183,8 +183,8 @@ public class doorRelicPuzzle : MonoBehaviour
 			(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
 			(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 
-			(camera1.camera).enabled = false;				
-			(GameObject.Find("CameraEndTeaser").camera).enabled = true;
+			camera1.camera.enabled = false;				
+			GameObject.Find("CameraEndTeaser").camera.enabled = true;
 			
 			//End Game: fadeAndAnd show
 			FadeInOrOut.FadeAndLoadLevel(true, Color.black, 2f, 0f);
@@ -205,7 +205,7 @@ public class doorRelicPuzzle : MonoBehaviour
 	/// </summary>
 	public void WrongCode () {
 		codeNumber = 0;
-		(transform.FindChild("failureSound") as Transform).audio.Play();
+		transform.FindChild("failureSound").audio.Play();
 		
 		greenLight.gameObject.light.intensity = 0;
 		fadeInGreen = false;

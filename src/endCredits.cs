@@ -110,11 +110,9 @@ public class endCredits : MonoBehaviour
 		// From stage 1 the camera sinks 1 unit per second while staying aimed at cameraWaypoint2.
 		if (!(stage < 1))
 		{
-			float newPos;
 			Vector3 tempPos;
-			newPos = mcCamera.transform.position.y -1*Time.deltaTime;
 			tempPos = (mcCamera.transform.position);
-			tempPos.y = newPos;
+			tempPos.y = mcCamera.transform.position.y -1*Time.deltaTime;
 			mcCamera.transform.position = tempPos;
 			mcCamera.transform.LookAt(cameraWaypoint2.transform.position);
 		}
@@ -154,7 +152,7 @@ public class endCredits : MonoBehaviour
 		yield return new WaitForSeconds(9);
 		// The white fade takes 3 seconds inside a 6.5 second wait, so the rig is reset while the
 		// screen is white.
-		FadeInOrOut.FadeAndLoadLevel((object) false, Color.white, 3, 0);
+		FadeInOrOut.FadeAndLoadLevel(false, Color.white, 3, 0);
 		yield return new WaitForSeconds(6.5f);
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
@@ -187,7 +185,7 @@ public class endCredits : MonoBehaviour
 		secSun.light.intensity = secSunIntensity;
 		RenderSettings.ambientLight = ambientLight;
 		
-		FadeInOrOut.FadeAndLoadLevel((object) true, Color.black, 3, 0);
+		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 3, 0);
 		mcCamera.transform.position = cameraWaypoint.transform.position;
 		mcCamera.transform.LookAt(cameraWaypoint2);
 		stage = 1;
@@ -196,7 +194,7 @@ public class endCredits : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		stage = 2;
 		yield return new WaitForSeconds(3.5f);
-		FadeInOrOut.FadeAndLoadLevel((object) false, Color.black, 3, 0);
+		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 3, 0);
 		yield return new WaitForSeconds(5);
 		// From the last fade-out to this load: 3 s fade inside a 5 s wait.
 		Application.LoadLevel("startOver");

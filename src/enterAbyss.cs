@@ -117,7 +117,7 @@ public class enterAbyss : MonoBehaviour {
   Component[] particleEmitters = null;
   particleEmitters = revivingMist.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
   foreach (Component ps in particleEmitters)
-   ((((ps.gameObject.GetComponent ("ParticleSystem") as ParticleSystem)) as ParticleSystem)).Play();
+   (ps.gameObject.GetComponent ("ParticleSystem") as ParticleSystem).Play();
 
   // Wait 2 seconds more.
   yield return new WaitForSeconds(2);

@@ -94,7 +94,7 @@ public class enterPortal : MonoBehaviour
 	
 	public virtual IEnumerator goPortal ()
 	{
-		FadeInOrOut.FadeAndLoadLevel((object) false, Color.white, 1, 0);
+		FadeInOrOut.FadeAndLoadLevel(false, Color.white, 1, 0);
 		yield return new WaitForSeconds(2);
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 		player.animation.CrossFade("AstronautFallingLoop");
@@ -143,7 +143,7 @@ public class enterPortal : MonoBehaviour
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).moveDirection = player.transform.TransformDirection(Vector3.forward);
 		
 		(player.GetComponent("characterDamage") as characterDamage).enabled = true;
-		FadeInOrOut.FadeAndLoadLevel((object) true, Color.white, 3, 0);
+		FadeInOrOut.FadeAndLoadLevel(true, Color.white, 3, 0);
 		
 		yield return new WaitForSeconds(10);
 		// Only this component is removed, after the 10 second fade-in window; the trigger collider

@@ -191,7 +191,7 @@ public class enterTerraIncognita : MonoBehaviour
 		stage = 2;
 		yield return new WaitForSeconds(2.5f);
 		// These emitters are collected once and reused later to stop the same dust.
-		Component[] diabolDustEmitters = diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		Component[] diabolDustEmitters = diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component effectE in diabolDustEmitters)
 		{
 			effectE.gameObject.particleEmitter.emit = true;
@@ -242,7 +242,7 @@ public class enterTerraIncognita : MonoBehaviour
 		{
 			effectG.gameObject.particleEmitter.emit = false;
 		}
-		Component[] caveInDustEmitters = caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		Component[] caveInDustEmitters = caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component effectH in caveInDustEmitters)
 		{
 			effectH.gameObject.particleEmitter.emit = true;

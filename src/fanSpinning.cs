@@ -21,8 +21,8 @@ public class fanSpinning : MonoBehaviour
     public void  Start()
     {
         origSpeed = fanSpeed;
-        deathWall = transform.Find("deathWall") as Transform;
-        helperWall = transform.Find("helperWall") as Transform;
+        deathWall = transform.Find("deathWall");
+        helperWall = transform.Find("helperWall");
     }
     
 	public void  Update()
@@ -73,15 +73,15 @@ public class fanSpinning : MonoBehaviour
         if (explosion)
         {
             for (int i = 0; i < explosion.childCount; i++)
-                (explosion.GetChild(i) as Transform).particleEmitter.emit = true;     
+                explosion.GetChild(i).particleEmitter.emit = true;     
         }
         if (sparks)
-            (sparks as Transform).particleSystem.Stop();
+            sparks.particleSystem.Stop();
     
         if (dangerLight)
         {
             (dangerLight.GetComponent("flickerLight") as flickerLight).enabled = false;
-            (dangerLight as Transform).light.intensity = 0;
+            dangerLight.light.intensity = 0;
         }
     }
 }

@@ -138,7 +138,4 @@ public class flashSunShafts : UnityEngine.MonoBehaviour
 			startEvent1();
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }

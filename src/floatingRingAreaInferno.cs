@@ -35,17 +35,17 @@ public class floatingRingAreaInferno : MonoBehaviour
 		ringPower = GameObject.Find("/floatingRing2/ringPowerParticles");
 		// Particles on the parent's children are silenced at start and stay off until something
 		// enables them again.
-		tileParticles = transform.parent.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		tileParticles = transform.parent.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component x in tileParticles)
 		{
 			x.gameObject.particleEmitter.emit = false;
 		}
 		// Stones are found by their rigidbodies, so they must still have them when Start runs.
 		// DeactivateRingPieces removes them later.
-		ringPieces = transform.parent.gameObject.GetComponentsInChildren(typeof(Rigidbody)) as Component[];
+		ringPieces = transform.parent.gameObject.GetComponentsInChildren(typeof(Rigidbody));
 		foreach (Component x in ringPieces)
 		{
-			ringStones.Push((x.gameObject.transform as Transform));
+			ringStones.Push(x.gameObject.transform);
 		}
 		StartCoroutine(DeactivateRingPieces());
 	}

@@ -24,8 +24,4 @@ public class forceDropObject : MonoBehaviour {
 			}
 		}
 	}
-
-	public void Main () {
-
-	}
 }

@@ -299,7 +299,7 @@ public class gameButtons : MonoBehaviour {
 	//set the menu label texts for the current language
 	public virtual void SetLabelText() {
 		int i = 0;
-		for (int i2 = textLabels.Length; i < i2; i++) {
+		for (int count = textLabels.Length; i < count; i++) {
 			// Each label's text key is its parent's object name in the menus sheet; a lookup that
 			// returns "empty" leaves the label unchanged.
 			var tempString = Language.Get(textLabels[i].transform.parent.gameObject.name,"menus");
@@ -309,13 +309,10 @@ public class gameButtons : MonoBehaviour {
 				// example from y 0 to 8.
 				NGUITools.AddWidgetCollider(textLabels[i].transform.parent.gameObject);
 				var bc = textLabels[i].transform.parent.gameObject.collider as BoxCollider;
-				var tempCenter1 = bc.center.y + 8;
-				var tempCenter2 = bc.center;
-				tempCenter2.y = tempCenter1;
-				bc.center = tempCenter2;
+				var tempCenter = bc.center;
+				tempCenter.y = bc.center.y + 8;
+				bc.center = tempCenter;
 			}
 		}
 	}
-
-	public virtual void Main () {}
 }

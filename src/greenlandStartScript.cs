@@ -56,11 +56,9 @@ public class greenlandStartScript : MonoBehaviour
 				mcCamera.transform.LookAt(player.transform.position);
 				if (mcCamera.transform.position.y > 505)
 				{
-					float newPos;
 					Vector3 tempPos;
-					newPos = mcCamera.transform.position.y -1*Time.deltaTime;
 					tempPos = (mcCamera.transform.position);
-					tempPos.y = newPos;
+					tempPos.y = mcCamera.transform.position.y -1*Time.deltaTime;
 					mcCamera.transform.position = tempPos;
 				}
 			}
@@ -96,7 +94,7 @@ public class greenlandStartScript : MonoBehaviour
 					(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 					(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 					(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).walkOnly = false;
-					FadeInOrOut.FadeAndLoadLevel((object) true, new Color(1, 1, 1, .2f), .5f, 0);
+					FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, .2f), .5f, 0);
 					showHidePDA.disablePDA = false;
 					event1Active = false;
 				}
@@ -133,6 +131,6 @@ public class greenlandStartScript : MonoBehaviour
 		}
 		// Unlike FadeInOut, BlackOut is destroyed without a check, so the scene must contain it.
 		Destroy(GameObject.Find("/BlackOut"));
-		FadeInOrOut.FadeAndLoadLevel((object) true, Color.black, 1, 0);
+		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1, 0);
 	}
 }

@@ -217,11 +217,10 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 			// nears the waypoint and the 0.05 cutoff ends the float.
 			transform.parent.transform.position = Vector3.Slerp(transform.parent.transform.position, ringFloatWaypoint.transform.position, Time.deltaTime*0.6f);
 			
-			float temp = transform.parent.transform.position.y;
 			// The mirror ring copies only the height, so both rise together while keeping their
 			// own x and z.
 			Vector3 tempPos = floatingRingMirror.position;
-			tempPos.y = temp;
+			tempPos.y = transform.parent.transform.position.y;
 			floatingRingMirror.position = tempPos;
 			
 			if(Vector3.Distance(transform.parent.transform.position, ringFloatWaypoint.transform.position) < 0.05f)
@@ -342,7 +341,7 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		
 		
 		
-		Component[]  puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren(typeof(ParticleSystem)) as Component[];
+		Component[]  puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
 		
 		foreach (ParticleSystem part in puzzleParticles)
 		{
@@ -351,7 +350,7 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		
 		
 
-		Component[]  puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren(typeof(Light)) as Component[];
+		Component[]  puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren(typeof(Light));
 		
 		foreach (Light aLight in puzzleLights)
 		{
@@ -363,16 +362,14 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		
 		// Lifts the pieces 0.7 units before making their bodies non-kinematic so they drop into
 		// place rather than start inside the floor.
-		float mover = ringPuzzlePieces.transform.position.y+0.7F;
-		
 		Vector3 moveTo = ringPuzzlePieces.transform.position;
-		moveTo.y = mover;
+		moveTo.y = ringPuzzlePieces.transform.position.y+0.7F;
 		
 		
 		ringPuzzlePieces.transform.position = moveTo;
 		
 		
-		Component[]  puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Rigidbody)) as Component[];
+		Component[]  puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Rigidbody));
 		
 		foreach (Rigidbody aBody in puzzleBodies)
 		{
@@ -381,7 +378,7 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		}
 		
 		
-		Component[]  puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Collider)) as Component[];
+		Component[]  puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Collider));
 		
 		
 		foreach (Collider aCollider in puzzleColliders)

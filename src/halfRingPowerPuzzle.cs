@@ -219,9 +219,8 @@ public class halfRingPowerPuzzle : MonoBehaviour
 			// toward the waypoint.
 			transform.parent.transform.position = Vector3.Slerp(transform.parent.transform.position, ringFloatWaypoint.transform.position, Time.deltaTime*0.6f);
 			
-			float temp = transform.parent.transform.position.y;
 			Vector3 tempPos = floatingRingMirror.position;
-			tempPos.y = temp;
+			tempPos.y = transform.parent.transform.position.y;
 			floatingRingMirror.position = tempPos;
 			
 			if(Vector3.Distance(transform.parent.transform.position, ringFloatWaypoint.transform.position) < 0.05f)
@@ -340,7 +339,7 @@ public class halfRingPowerPuzzle : MonoBehaviour
 		
 		
 		
-		Component[]  puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren(typeof(ParticleSystem)) as Component[];
+		Component[]  puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
 		
 		foreach (ParticleSystem part in puzzleParticles)
 		{
@@ -349,7 +348,7 @@ public class halfRingPowerPuzzle : MonoBehaviour
 		
 		
 
-		Component[]  puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren(typeof(Light)) as Component[];
+		Component[]  puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren(typeof(Light));
 		
 		foreach (Light aLight in puzzleLights)
 		{
@@ -361,16 +360,14 @@ public class halfRingPowerPuzzle : MonoBehaviour
 		
 		// Raise the pieces 0.7 before enabling physics so they fall rather than overlap the
 		// ground.
-		float mover = ringPuzzlePieces.transform.position.y+0.7F;
-		
 		Vector3 moveTo = ringPuzzlePieces.transform.position;
-		moveTo.y = mover;
+		moveTo.y = ringPuzzlePieces.transform.position.y+0.7F;
 		
 		
 		ringPuzzlePieces.transform.position = moveTo;
 		
 		
-		Component[]  puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Rigidbody)) as Component[];
+		Component[]  puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Rigidbody));
 		
 		foreach (Rigidbody aBody in puzzleBodies)
 		{
@@ -379,7 +376,7 @@ public class halfRingPowerPuzzle : MonoBehaviour
 		}
 		
 		
-		Component[]  puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Collider)) as Component[];
+		Component[]  puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren(typeof(Collider));
 		
 		
 		foreach (Collider aCollider in puzzleColliders)

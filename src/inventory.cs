@@ -46,8 +46,4 @@ public class inventory : MonoBehaviour {
 			}
 		}
 	}
-
-	public void Main () {
-
-	}
 }

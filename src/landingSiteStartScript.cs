@@ -118,9 +118,8 @@ public partial class landingSiteStartScript : MonoBehaviour
 	 		if (Time.time < event1Time + event1Timeout) {
 				mcCamera.transform.LookAt(player.transform.position);
 
-				float newYPos = mcCamera.transform.position.y - 1 * Time.deltaTime;
 				Vector3 newCameraPosition = mcCamera.transform.position;
-				newCameraPosition.y = newYPos;
+				newCameraPosition.y = mcCamera.transform.position.y - 1 * Time.deltaTime;
 				mcCamera.transform.position = newCameraPosition;
 			}
 			

@@ -154,8 +154,4 @@ public class logTracker : MonoBehaviour
             timePlayed = ES2.Load<float>("lpSave.txt?tag=timePlayed");
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

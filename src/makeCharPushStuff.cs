@@ -46,16 +46,12 @@ public class makeCharPushStuff : MonoBehaviour {
 
 	public virtual new void OnTriggerExit(Collider other) {
 		if (body != null) {
-			if (other.gameObject.name == body.gameObject.name && (bool)body.transform.Find("pushableIcon")) {
+			if (other.gameObject.name == body.gameObject.name && body.transform.Find("pushableIcon")) {
 				(body.transform.Find("pushableIcon").GetComponent("ParticleSystem") as ParticleSystem).Stop();
 			}
 		}
 		// Cleared on any exit, even of an unrelated collider, so a push needs the trigger to
 		// report the body again.
 		body = null;
-	}
-
-	public void Main () {
-
 	}
 }

@@ -44,8 +44,4 @@ public class movePlayerPosition : MonoBehaviour {
 			StartCoroutine(movePlayer());
 		}
 	}
-
-	public void Main () {
-
-	}
 }

@@ -149,7 +149,7 @@ public class oxygenLevels : MonoBehaviour {
 	public IEnumerator startBreathing () {
 		breathingSound.audio.Play();
 		// Rises 0.02 per second, so reaching 0.4 takes about 20 seconds.
-		while ((double)breathingSound.audio.volume < 0.4f) {
+		while (breathingSound.audio.volume < 0.4f) {
 			breathingSound.audio.volume = breathingSound.audio.volume + 0.1f * (Time.deltaTime / 5);
 			yield return null;
 			if (resetBreathing) {
@@ -162,7 +162,7 @@ public class oxygenLevels : MonoBehaviour {
 
 	public IEnumerator stopBreathing () {
 		// Falls 0.1 per second, then is muted and stopped once below 0.05.
-		while ((double)breathingSound.audio.volume > 0.05f) {
+		while (breathingSound.audio.volume > 0.05f) {
 			breathingSound.audio.volume = breathingSound.audio.volume - 0.1f * Time.deltaTime;
 			yield return null;
 			if (resetBreathing) {
@@ -173,9 +173,5 @@ public class oxygenLevels : MonoBehaviour {
 		}
 		breathingSound.audio.volume = 0.0f;
 		breathingSound.audio.Stop();
-	}
-
-	public void Main () {
-
 	}
 }

@@ -32,8 +32,4 @@ public class pauseMenu : MonoBehaviour {
 		menuGUI.SetActiveRecursively(false);
 		Screen.lockCursor = true;
 	}
-
-	public virtual void Main () {
-	
-	}
 }

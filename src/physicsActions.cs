@@ -33,7 +33,7 @@ public class physicsActions : MonoBehaviour
 			// At drag 1 the dust and sound stop once, guarded by stage.
 			if (transform.gameObject.rigidbody.drag > 1 && stage == 0)
 			{
-				(transform.Find("rockDust") as Transform).particleSystem.Stop();
+				transform.Find("rockDust").particleSystem.Stop();
 				audio.Stop();
 				stage = 1;
 			}
@@ -55,7 +55,7 @@ public class physicsActions : MonoBehaviour
 		transform.gameObject.AddComponent(typeof(Rigidbody));
 		transform.gameObject.rigidbody.mass = 10;
         transform.gameObject.rigidbody.drag = 0.2f;
-        (transform.Find("rockDust") as Transform).particleSystem.Play();
+        transform.Find("rockDust").particleSystem.Play();
         audio.Play();
 		startTime = Time.time;
 		tumbling = true;
@@ -63,7 +63,7 @@ public class physicsActions : MonoBehaviour
 
 	public virtual IEnumerator resetPosition() 
 	{
-		(transform.Find("rockDust") as Transform).particleSystem.Stop();
+		transform.Find("rockDust").particleSystem.Stop();
 		// Puts everything back after a 5 s delay so the rock can tumble again.
 		yield return new WaitForSeconds(5); 
 		startTime = 0;

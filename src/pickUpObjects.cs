@@ -130,8 +130,4 @@ public class pickUpObjects : MonoBehaviour {
 		heldObject.rigidbody.AddForce((heldObject.transform.TransformDirection(Vector3.forward) * 120));
 		heldObject.rigidbody.AddForce((heldObject.transform.TransformDirection(Vector3.forward) * 50));
 	}
-
-	public void Main () {
-
-	}
 }

@@ -11,8 +11,4 @@ public class playVideo : MonoBehaviour
     public playVideo()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

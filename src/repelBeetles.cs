@@ -20,22 +20,13 @@ public class repelBeetles : MonoBehaviour {
 			if (body == null || body.isKinematic) {	
 			}
 			else {
-				Vector3 moveDir;
-				float dirX = hit.moveDirection.x;
-				float dirY = 0f;
-				float dirZ = hit.moveDirection.z;
 				// Vertical part is dropped so creatures are pushed along the ground, never up or
 				// down.
-				Vector3 flatDir = new Vector3(dirX, dirY, dirZ);
-				moveDir = flatDir;
+				Vector3 moveDir = new Vector3(hit.moveDirection.x, 0f, hit.moveDirection.z);
 				body.velocity = moveDir * pushPower;
 				// Turns the creature away from the player along its new velocity.
 				hit.transform.LookAt((hit.transform.position) + body.velocity);
 			}
 		}
-	}
-
-	public void Main () {
-
 	}
 }

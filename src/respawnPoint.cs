@@ -32,8 +32,4 @@ public class respawnPoint : MonoBehaviour {
 	public IEnumerator getInitial () {
 		yield return new WaitForSeconds(1);
 	}
-
-	public void Main () {
-
-	}
 }

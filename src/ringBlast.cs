@@ -22,7 +22,7 @@ public class ringBlast : UnityEngine.MonoBehaviour
 		// Gives the sound four seconds to play before the wall goes.
 		yield return new UnityEngine.WaitForSeconds(4.0f);
 		UnityEngine.GameObject[] blastObjects = UnityEngine.GameObject.FindGameObjectsWithTag("blastGroup1");
-		for (int i = 0; i < ((Array)blastObjects).Length; ++i)
+		for (int i = 0; i < blastObjects.Length; ++i)
 		{
 			blastObjects[i].AddComponent(typeof(UnityEngine.Rigidbody));
 			blastObjects[i].rigidbody.mass = 5;
@@ -33,14 +33,11 @@ public class ringBlast : UnityEngine.MonoBehaviour
 			yield return new UnityEngine.WaitForSeconds(0.1f);
 		}
 		yield return new UnityEngine.WaitForSeconds(5.0f);
-		for (int j = 0; j < ((Array)blastObjects).Length; ++j)
+		for (int j = 0; j < blastObjects.Length; ++j)
 		{
 			// Removing the bodies after five seconds freezes the pieces where they came to rest.
-			UnityEngine.Object.Destroy(((UnityEngine.Rigidbody)blastObjects[j].GetComponent(typeof(UnityEngine.Rigidbody))));
+			UnityEngine.Object.Destroy(blastObjects[j].GetComponent(typeof(UnityEngine.Rigidbody)));
 		}
 		UnityEngine.Object.Destroy(this);
-	}
-	public virtual void Main()
-	{
 	}
 }

@@ -49,8 +49,8 @@ public class ringPowerPuzzle : MonoBehaviour
     {
         codeNumber = 0;
         ringActivated = false;
-        greenLight =  transform.Find("greenLight") as Transform;
-        redLight =  transform.Find("redLight") as Transform;
+        greenLight =  transform.Find("greenLight");
+        redLight =  transform.Find("redLight");
         aelitaBridgeFlyingTrigger.active = false;
     }
     
@@ -187,7 +187,7 @@ public class ringPowerPuzzle : MonoBehaviour
         yield return new WaitForSeconds(7);
         floatingRing.animation.Stop();
         rotateRing = true;
-        (floatingRing.transform.Find("ringLoopSound") as Transform).gameObject.audio.Play();
+        floatingRing.transform.Find("ringLoopSound").gameObject.audio.Play();
         (powerBridgeParticles.GetComponent("ParticleSystem") as ParticleSystem).Play();
         powerBridge.collider.enabled = true;       
     }

@@ -13,7 +13,7 @@ public class ringPowerPuzzleButton : MonoBehaviour
     public void  Start()
     {
         // The resting depth is stored so ResetButton can return the mesh to it.
-        origPositionZ = (transform.Find("btnMesh") as Transform).localPosition.z;
+        origPositionZ = transform.Find("btnMesh").localPosition.z;
     }
     
     public void  Update()
@@ -46,7 +46,7 @@ public class ringPowerPuzzleButton : MonoBehaviour
     
 	public virtual void  DepressButton() 
     {
-		 Transform btnMeshTransform = transform.Find("btnMesh") as Transform;
+		 Transform btnMeshTransform = transform.Find("btnMesh");
 		 Vector3 position = btnMeshTransform.localPosition;
 		 // Pushes the mesh 0.1 units along local z to show it is pressed.
 		 position.z = btnMeshTransform.localPosition.z - 0.1f;
@@ -56,7 +56,7 @@ public class ringPowerPuzzleButton : MonoBehaviour
     
 	public virtual void  ResetButton() 
     { 
-		 Transform btnMeshTransform = transform.Find("btnMesh") as Transform;
+		 Transform btnMeshTransform = transform.Find("btnMesh");
 		 Vector3 position = btnMeshTransform.localPosition;
 		 position.z = origPositionZ;
 		 btnMeshTransform.localPosition = position;  

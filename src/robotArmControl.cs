@@ -66,8 +66,4 @@ public class robotArmControl : MonoBehaviour {
 			armRenderer.enabled = true;
 		}
 	}
-
-	public virtual void Main () {
-	
-	}
 }

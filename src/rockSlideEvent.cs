@@ -51,7 +51,4 @@ public class rockSlideEvent : UnityEngine.MonoBehaviour
 		jpFuel.collider.enabled = true;
 		UnityEngine.Object.Destroy(this);
 	}
-	public virtual void Main()
-	{
-	}
 }

@@ -90,7 +90,7 @@ public class russianTownStartScript : MonoBehaviour
                 if (mcCamera.transform.position.y > 505)
                 {
                     Vector3 pos = mcCamera.transform.position;
-                    mcCamera.transform.position = pos = new Vector3(pos.x, (mcCamera.transform.position.y) - 1 * Time.deltaTime, pos.z);
+                    mcCamera.transform.position = new Vector3(pos.x, (mcCamera.transform.position.y) - 1 * Time.deltaTime, pos.z);
                 }
             }
 

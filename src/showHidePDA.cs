@@ -64,8 +64,4 @@ public class showHidePDA : MonoBehaviour {
 		logPanel.SetActiveRecursively(false);
 		sciPanel.SetActiveRecursively(true);
 	}
-
-	public virtual void Main () {
-	
-	}
 }

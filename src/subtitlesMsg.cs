@@ -20,8 +20,4 @@ public class subtitlesMsg : MonoBehaviour {
 			subtitleLabel.GetComponent<UILabel>().text = "";
 		}
 	}
-
-	public virtual void Main () {
-	
-	}
 }

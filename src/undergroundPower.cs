@@ -47,7 +47,7 @@ public class undergroundPower : MonoBehaviour
 			}
 			else{
 				Vector3 pos = door.transform.position;
-				door.transform.position=pos = new Vector3(pos.x,(door.transform.position.y) + 0.2f * Time.deltaTime,pos.z);
+				door.transform.position=new Vector3(pos.x,(door.transform.position.y) + 0.2f * Time.deltaTime,pos.z);
 			}
 		}
 	}

@@ -67,8 +67,4 @@ public class userPrefs : MonoBehaviour {
 
 
 	}
-
-	public virtual void Main () {
-	
-	}
 }

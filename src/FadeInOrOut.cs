@@ -19,13 +19,13 @@ public class FadeInOrOut : MonoBehaviour {
 	private float elapsed;
 	private static FadeInOrOut current;												//the overlay standing now
 
-	public static void FadeAndLoadLevel (object fadeIn, Color color, float fadeLength, float fadeDelay) {
+	public static void FadeAndLoadLevel (bool fadeIn, Color color, float fadeLength, float fadeDelay) {
 		if (current) {
 			Destroy(current.gameObject);
 		}
 		GameObject fadeObject = new GameObject("FadeInOut");
 		FadeInOrOut fade = fadeObject.AddComponent(typeof(FadeInOrOut)) as FadeInOrOut;
-		fade.fadeIn = (bool)fadeIn;
+		fade.fadeIn = fadeIn;
 		fade.fadeColor = color;
 		fade.fadeLength = fadeLength;
 		fade.fadeDelay = fadeDelay;

@@ -40,7 +40,7 @@ public class AdjustLighting : MonoBehaviour {
 		}
 	}
 
-	public virtual new void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "Player") {
 			// Setting one flag and clearing the other keeps both fades from running together.
 			dimLights = true;
@@ -48,7 +48,7 @@ public class AdjustLighting : MonoBehaviour {
 		}	
 	}
 
-	public virtual new void OnTriggerExit(Collider other) {
+	public virtual void OnTriggerExit(Collider other) {
 		if (other.gameObject.name == "Player") {
 			restoreLights = true;
 			dimLights = false;

@@ -16,7 +16,7 @@ public class checkPoint : MonoBehaviour {
 	public void Update () {
 	}
 
-	public virtual new void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "Player") {
 			DoCheckPoint();
 		}

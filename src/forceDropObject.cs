@@ -14,7 +14,7 @@ public class forceDropObject : MonoBehaviour {
 	public void Update () {
 	}
 
-	public virtual new void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "Player") {
 			// Only acts when something is held; clearing the tag stops the dropped object from
 			// matching tag checks elsewhere.

@@ -27,14 +27,14 @@ public class makeCharPushStuff : MonoBehaviour {
 		}
 	}
 
-	public virtual new void OnTriggerStay(Collider other) {
+	public virtual void OnTriggerStay(Collider other) {
 		if (other.gameObject.tag == "Pushable" || other.gameObject.tag == "floatingRing") {
 			// Remembers the last pushable body touched; Update pushes it on Interact.
 			body = other.collider.attachedRigidbody;
 		}
 	}
 
-	public virtual new void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "pushableZone") {
 			// Shows the push hint at most once every 10 seconds.
 			if (!(Time.time <= lastGuiHint + 10)) {
@@ -44,7 +44,7 @@ public class makeCharPushStuff : MonoBehaviour {
 		}
 	}
 
-	public virtual new void OnTriggerExit(Collider other) {
+	public virtual void OnTriggerExit(Collider other) {
 		if (body != null) {
 			if (other.gameObject.name == body.gameObject.name && body.transform.Find("pushableIcon")) {
 				(body.transform.Find("pushableIcon").GetComponent("ParticleSystem") as ParticleSystem).Stop();

@@ -39,7 +39,7 @@ public class movePlayerPosition : MonoBehaviour {
 		UnityEngine.Object.Destroy(this);
 	}
 
-	public virtual new void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "Player") {
 			StartCoroutine(movePlayer());
 		}

@@ -33,7 +33,7 @@ public class pickUpObjects : MonoBehaviour {
 		robotArm = GameObject.Find("/Player/robotArm");
 	}
 
-	public virtual new void OnTriggerStay(Collider other) {
+	public virtual void OnTriggerStay(Collider other) {
 		if (other.gameObject.tag == "Gripable") {
 			if (!holdingSomething) {
 				// Picking up is blocked while the robot arm is in use.
@@ -48,7 +48,7 @@ public class pickUpObjects : MonoBehaviour {
 		}
 	}
 
-	public virtual new void OnTriggerExit(Collider other) {
+	public virtual void OnTriggerExit(Collider other) {
 		// Clears on any exit, so leaving one nearby collider forgets the candidate.
 		availableObject = null;
 	}

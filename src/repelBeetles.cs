@@ -11,7 +11,7 @@ public class repelBeetles : MonoBehaviour {
 		pushPower = 15.0f;
 	}
 
-	public virtual new void OnControllerColliderHit(ControllerColliderHit hit) {
+	public virtual void OnControllerColliderHit(ControllerColliderHit hit) {
 		// Only bodies on layer 22 are pushed; others are ignored.
 		if (hit.gameObject.layer != 22) {
 		}
